@@ -148,7 +148,7 @@ namespace Telvitor.UI
                 // and puts the form back into its idle state.
                 mainForm.addingLinks.Remove(scParser.Link);
                 mainForm.SetStatus("Waiting for user interaction ...");
-                mainForm.SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Download);
+                mainForm.SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
             }
         }
 

@@ -90,7 +90,7 @@ namespace Telvitor.UI
 				// callback above may set its own status after this one.
 				mainForm.addingLinks.Remove(ytbParser.Link);
 				mainForm.SetStatus("Waiting for user interaction ...");
-				mainForm.SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Download);
+				mainForm.SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
 			}
 		}
 

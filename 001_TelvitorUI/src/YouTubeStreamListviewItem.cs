@@ -109,44 +109,44 @@ namespace Telvitor.UI
 		{
 			bool found = false;
 
-			// Takes the first quality that matches the preferred setting. For p144 that is any
-			// height below 360, and for p1440 any height above 1080.
+			// Takes the first quality that matches the preferred setting. For Mobile that is any
+			// height below 360, and for InsaneDefinition any height above 1080.
 			for (int i = 0; i < Item.Qualities.Count; i++)
 			{
 				YouTubeQuality q = Item.Qualities[i];
 
 				// get the preferred quality
-				if (q.Height < 360 && TelvitorSettings.VideoQuality == VideoQuality.p144)
+				if (q.Height < 360 && TelvitorSettings.VideoQuality == VideoQuality.Mobile)
 				{
 					found = true;
 					SelectedQuality = i;
 					break;
 				}
-				else if (q.Height == 360 && TelvitorSettings.VideoQuality == VideoQuality.p360)
+				else if (q.Height == 360 && TelvitorSettings.VideoQuality == VideoQuality.Low)
 				{
 					found = true;
 					SelectedQuality = i;
 					break;
 				}
-				else if (q.Height == 480 && TelvitorSettings.VideoQuality == VideoQuality.p480)
+				else if (q.Height == 480 && TelvitorSettings.VideoQuality == VideoQuality.Medium)
 				{
 					found = true;
 					SelectedQuality = i;
 					break;
 				}
-				else if (q.Height == 720 && TelvitorSettings.VideoQuality == VideoQuality.p720)
+				else if (q.Height == 720 && TelvitorSettings.VideoQuality == VideoQuality.High)
 				{
 					found = true;
 					SelectedQuality = i;
 					break;
 				}
-				else if (q.Height == 1080 && TelvitorSettings.VideoQuality == VideoQuality.p1080)
+				else if (q.Height == 1080 && TelvitorSettings.VideoQuality == VideoQuality.HighDefinition)
 				{
 					found = true;
 					SelectedQuality = i;
 					break;
 				}
-				else if (q.Height > 1080 && TelvitorSettings.VideoQuality == VideoQuality.p1440)
+				else if (q.Height > 1080 && TelvitorSettings.VideoQuality == VideoQuality.InsaneDefinition)
 				{
 					found = true;
 					SelectedQuality = i;
@@ -673,7 +673,7 @@ namespace Telvitor.UI
 			// recording starts.
 			if (Item.HasQualities && !IsError && !Downloading)
 			{
-				// Downloading is set before the Skip return below. A skipped duplicate therefore
+				// Downloading is set before the Cancel return below. A skipped duplicate therefore
 				// leaves Downloading true alongside the error.
 				Downloading = true;
 				WC = HttpProvider.GetClient();
@@ -687,7 +687,7 @@ namespace Telvitor.UI
 				if (File.Exists(TelvitorSettings.SavePath + "\\" + saveas + "." + DownloadTypes.ToString(Item.Qualities[SelectedQuality].Container)) ||
 					(Convert && File.Exists(TelvitorSettings.SavePath + "\\" + saveas + "." + ConversionTypes.ToString(ConversionFormat))))
 				{
-					if (TelvitorSettings.DuplicateMode == DuplicateMode.Rename)
+					if (TelvitorSettings.DuplicateMode == DuplicateMode.KeepBoth)
 					{
 						int i = 1;
 						while (File.Exists(TelvitorSettings.SavePath + "\\" + saveas + "." + DownloadTypes.ToString(Item.Qualities[SelectedQuality].Container)) ||
@@ -700,7 +700,7 @@ namespace Telvitor.UI
 							i++;
 						}
 					}
-					else if (TelvitorSettings.DuplicateMode == DuplicateMode.Skip)
+					else if (TelvitorSettings.DuplicateMode == DuplicateMode.Cancel)
 					{
 						SetError("File already exists");
 						return;

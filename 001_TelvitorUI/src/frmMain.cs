@@ -98,7 +98,7 @@ namespace Telvitor.UI
                     string strClipboardText = Clipboard.GetText();
 
                     SetStatus("Fetching link information ...");
-                    SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Waiting);
+                    SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Busy);
                     // Parsing runs off the UI thread. IsBackground keeps these threads from
                     // holding the process open after the form closes.
                     new Thread(delegate()
@@ -109,7 +109,7 @@ namespace Telvitor.UI
                 else
                 {
                     SetStatus("Your clipboard does not contain a valid URL", 5000);
-                    SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Normal);
+                    SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
                 }
             }
             else if (sender.GetType() != typeof(MediaListview))
@@ -145,7 +145,7 @@ namespace Telvitor.UI
                     bool noItems = true;
 
                     SetStatus("Fetching link information ...");
-                    SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Waiting);
+                    SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Busy);
 
                     while ((sLine = sr.ReadLine()) != null)
                     {
@@ -168,7 +168,7 @@ namespace Telvitor.UI
                     if (noItems)
                     {
                         SetStatus("No valid links found in file", 5000);
-                        SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Normal);
+                        SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
                     }
                 }
             }
@@ -217,7 +217,7 @@ namespace Telvitor.UI
                 try
                 {
                     SetStatus("Fetching link information ...");
-                    SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Waiting);
+                    SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Busy);
 
                     WebsiteParser parser = LinkParser.Parse(text);
                     if (parser != null)
@@ -235,14 +235,14 @@ namespace Telvitor.UI
                             else
                             {
                                 TelvitorSettings.MonitorClipboard = false;
-                                SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Normal);
+                                SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
                                 return;
                             }
                         }
                         this.Parse(parser);
                     }
                     else
-                        SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Normal);
+                        SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
                 }
                 catch (TelvitorException ex)
                 {
@@ -265,7 +265,7 @@ namespace Telvitor.UI
                         Logger.Reporter.Log(ex);
                         Logger.Reporter.Report(ex);
                     }
-                    SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Normal);
+                    SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
                 }
             }
         }
@@ -339,7 +339,7 @@ namespace Telvitor.UI
         private void ParseSingleLineThread(string line)
         {
             SetStatus("Fetching link information ...");
-            SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Waiting);
+            SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Busy);
 
             WebsiteParser parser = ParseLine(line);
 
@@ -349,7 +349,7 @@ namespace Telvitor.UI
                 this.Parse(parser);
             }
             else
-                SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Normal);
+                SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
         }
 
         /// <summary>
@@ -405,7 +405,7 @@ namespace Telvitor.UI
                 else
                 {
                     SetStatus("Your clipboard does not contain a valid URL", 5000);
-                    SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Normal);
+                    SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
                 }
             }
             catch (TelvitorException ex)
@@ -438,7 +438,7 @@ namespace Telvitor.UI
                     });
                 }
 
-                SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Normal);
+                SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
             }
         }
 
@@ -708,15 +708,15 @@ namespace Telvitor.UI
         {
             // Converting serves as the busy state: a click in Normal starts, a click in Converting
             // stops, and a click in any other mode, such as Waiting, is ignored.
-            if (this.btnDownload.Mode == VDownloadButton.VDownloadButtonMode.Normal)
+            if (this.btnDownload.Mode == VDownloadButton.VDownloadButtonMode.Start)
             {
-                this.SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Converting);
+                this.SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Stop);
                 this.StartDownloading();
             }
             else
-                if (this.btnDownload.Mode == VDownloadButton.VDownloadButtonMode.Converting)
+                if (this.btnDownload.Mode == VDownloadButton.VDownloadButtonMode.Stop)
                 {
-                    this.SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Normal);
+                    this.SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
                     this.StopDownloading();
                 }
         }
@@ -804,7 +804,7 @@ namespace Telvitor.UI
                 this.DownloadNext(null);
             }
             else
-                this.SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Normal);
+                this.SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
         }
 
         /// <summary>
@@ -912,7 +912,7 @@ namespace Telvitor.UI
                 System.Diagnostics.Process.Start(TelvitorSettings.SavePath);
             }
 
-            SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Normal);
+            SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
         }
 
         private void PlaySound()

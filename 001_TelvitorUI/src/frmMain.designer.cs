@@ -298,7 +298,7 @@ namespace Telvitor.UI
             this.btnDownload.Cursor = System.Windows.Forms.Cursors.Hand;
             this.btnDownload.Dock = System.Windows.Forms.DockStyle.Right;
             this.btnDownload.Location = new System.Drawing.Point(699, 0);
-            this.btnDownload.Mode = Telvitor.Controls.VDownloadButton.VDownloadButtonMode.Normal;
+            this.btnDownload.Mode = Telvitor.Controls.VDownloadButton.VDownloadButtonMode.Start;
             this.btnDownload.Name = "btnDownload";
             this.btnDownload.Size = new System.Drawing.Size(60, 60);
             this.btnDownload.TabIndex = 0;

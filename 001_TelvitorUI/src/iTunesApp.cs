@@ -133,7 +133,7 @@ namespace Telvitor.UI
                             // A YouTube item counts as video when it is unconverted and its chosen
                             // quality is a video container, or when it is converted to mp4. Other
                             // conversions were handled by the first branch.
-                            if (!youtubeitem.Convert && youtubeitem.Item.Qualities[youtubeitem.SelectedVideoQuality].Container == Parser.DownloadType.Video ||
+                            if (!youtubeitem.Convert && youtubeitem.Item.Qualities[youtubeitem.SelectedVideoQuality].Container == Parser.DownloadType.MP4 ||
                                 youtubeitem.ConversionFormat == ConversionType.mp4)
                             {
                                 if (TelvitorSettings.iTunesNewPlaylist)

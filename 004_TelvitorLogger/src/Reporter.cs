@@ -137,6 +137,11 @@ namespace Telvitor.Logger
 			Report( ex.Message, ExceptionToString( ex ) );
 		}
 
+		static public void Report( string s, Exception ex )
+		{
+			Report( ex.Message, s + "\r\n" + ExceptionToString( ex ) );
+		}
+
 		static public void Report( string shortMessage, string fullReport )
 		{
 			using( WebClient client = new WebClient() )

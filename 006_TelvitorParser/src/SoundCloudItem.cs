@@ -1,0 +1,7 @@
+namespace Telvitor.Parser
+{
+	public class SoundCloudItem : MediaItem
+	{
+		public string Title { get; set; }
+	}
+}

@@ -1,0 +1,8 @@
+"""Stand-in for Mixcloud."""
+from media import CATALOG
+
+HOSTS = ['mixcloud.com']
+
+
+def handle(req):
+    req.not_found()

@@ -1,0 +1,192 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Microsoft.Win32;
+using Telvitor.Controls;
+using Telvitor.Logger;
+using Telvitor.Settings;
+using Telvitor.UI;
+using Xunit;
+
+namespace Telvitor.Tests
+{
+    public class BuildTests
+    {
+        [Fact]
+        public void MainWindowStartsWaitingAndShowsVersion()
+        {
+            using (frmMain form = UI.NewMain())
+            {
+                Assert.Equal("Waiting for user interaction ...", UI.Status(form));
+                Assert.Contains("Telvitor", form.Text);
+                Assert.Equal(VDownloadButton.VDownloadButtonMode.Start, UI.Field<VDownloadButton>(form, "btnDownload").Mode);
+            }
+        }
+
+        [Fact]
+        public void ListFileWithoutLinksSaysSoAndOtherFilesAreSkipped()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".TELVITOR");
+            File.WriteAllText(file, "just some text\r\n\r\nno link here\r\n");
+            string other = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".telvitor.txt");
+            File.WriteAllText(other, "text");
+            using (frmMain form = UI.NewMain())
+            {
+                form.ParseFile(other);
+                Assert.Equal("Waiting for user interaction ...", UI.Status(form));
+
+                form.ParseFile(file);
+                Assert.Equal("No valid links found in file", UI.Status(form));
+                Assert.Equal(VDownloadButton.VDownloadButtonMode.Start, UI.Field<VDownloadButton>(form, "btnDownload").Mode);
+            }
+        }
+
+        [Fact]
+        public void TimedStatusFallsBackToTheLastStaticStatus()
+        {
+            using (frmMain form = UI.NewMain())
+            {
+                form.SetStatus("Static");
+                form.SetStatus("First", 300);
+                form.SetStatus("Second", 900);
+                UI.Pump(600);
+                Assert.Equal("Second", UI.Status(form));
+                Assert.True(UI.WaitFor(() => UI.Status(form) == "Static", 3000));
+            }
+        }
+
+        [Fact]
+        public void PasteWithoutLinkSaysTheClipboardHasNoUrl()
+        {
+            using (frmMain form = UI.NewMain())
+            {
+                Clipboard.Clear();
+                form.control_KeyDown(form, new KeyEventArgs(Keys.Control | Keys.V));
+                Assert.Equal("Your clipboard does not contain a valid URL", UI.Status(form));
+
+                form.SetStatus("Other");
+                Clipboard.SetText("plain words, no link");
+                form.control_KeyDown(form, new KeyEventArgs(Keys.Control | Keys.V));
+                Assert.True(UI.WaitFor(() => UI.Status(form) == "Your clipboard does not contain a valid URL"));
+            }
+        }
+
+        [Fact]
+        public void ClipboardChangeRaisesClipboardUpdate()
+        {
+            int raised = 0;
+            EventHandler handler = delegate { raised++; };
+            Clipboard.SetText("before");
+            ClipboardNotification.ClipboardUpdate += handler;
+            try
+            {
+                UI.Pump(1200);
+                raised = 0;
+                Clipboard.SetText("after " + Guid.NewGuid());
+                Assert.True(UI.WaitFor(() => raised > 0, 5000));
+                UI.Pump(1200);
+                Assert.Equal(1, raised);
+            }
+            finally
+            {
+                ClipboardNotification.ClipboardUpdate -= handler;
+            }
+        }
+
+        [Fact]
+        public void ItemMenuOnEmptyListChangesNothing()
+        {
+            using (frmMain form = UI.NewMain())
+            {
+                foreach (string name in new[] { "selectAllToolStripMenuItem", "removeAllToolStripMenuItem", "deleteDownloadedToolStripMenuItem", "removeSelectedToolStripMenuItem" })
+                    UI.Field<ToolStripMenuItem>(form, name).PerformClick();
+                Assert.Equal(0, UI.Field<MediaListview>(form, "lvItems").Items.Count);
+            }
+        }
+
+        [Fact]
+        public void KeysMoveAndExtendTheSelection()
+        {
+            using (Form form = new Form())
+            {
+                VListview list = new VListview() { Selectable = true, MultiSelect = true, Dock = DockStyle.Fill };
+                form.Controls.Add(list);
+                VListviewItem[] items = { new VListviewItem(), new VListviewItem(), new VListviewItem() };
+                foreach (VListviewItem item in items)
+                    list.Items.Add(item);
+                form.Show();
+
+                list.DoKeyDown(new KeyEventArgs(Keys.Down));
+                Assert.True(items[0].Selected);
+                list.DoKeyDown(new KeyEventArgs(Keys.Down));
+                Assert.Equal(new[] { items[1] }, list.SelectedItems);
+
+                list.DoKeyDown(new KeyEventArgs(Keys.ShiftKey));
+                list.DoKeyDown(new KeyEventArgs(Keys.Down));
+                Assert.Equal(new[] { items[1], items[2] }, list.SelectedItems);
+                list.DoKeyDown(new KeyEventArgs(Keys.Down));
+                Assert.Equal(new[] { items[1], items[2] }, list.SelectedItems);
+                list.DoKeyUp(new KeyEventArgs(Keys.ShiftKey));
+
+                list.DoKeyDown(new KeyEventArgs(Keys.Up));
+                Assert.Equal(new[] { items[0] }, list.SelectedItems);
+                list.DoKeyDown(new KeyEventArgs(Keys.Up));
+                Assert.Equal(new[] { items[0] }, list.SelectedItems);
+            }
+        }
+
+        [Fact]
+        public void SettingsRoundTripAndFallBackToDefaults()
+        {
+            RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\Telvitor");
+
+            TelvitorSettings.DuplicateMode = DuplicateMode.Overwrite;
+            Assert.Equal("2", key.GetValue("DuplicateMode"));
+            Assert.Equal(DuplicateMode.Overwrite, TelvitorSettings.DuplicateMode);
+
+            key.SetValue("ProxyPort", "not a number");
+            Assert.Equal(80, TelvitorSettings.ProxyPort);
+            Assert.Equal("80", key.GetValue("ProxyPort"));
+
+            key.DeleteValue("ConversionFormat", false);
+            Assert.Equal(6, TelvitorSettings.ConversionFormat);
+            key.DeleteValue("AudioBitrate", false);
+            Assert.Equal(7, TelvitorSettings.AudioBitrate);
+
+            key.DeleteValue("ShowDownloadStats", false);
+            bool stats = TelvitorSettings.ShowDownloadStats;
+            TelvitorSettings.ShowDownloadStats = !stats;
+            Assert.Equal(!stats, TelvitorSettings.ShowDownloadStats);
+
+            UI.UseStandIn();
+        }
+
+        [Fact]
+        public void FunctionsFormatTimesSizesAndNames()
+        {
+            Assert.Equal("1:02:05", Functions.ParseSeconds(3725));
+            Assert.Equal("02:05", Functions.ParseSeconds(125));
+            Assert.Equal("1.50 MB", Functions.SizeToString(1500000));
+            Assert.Equal("1000.00 B", Functions.SizeToString(1000));
+            Assert.Equal("ab", Functions.ValidateFilename("a/b\0"));
+        }
+
+        [Fact]
+        public void LogIsWrittenAndOldLogsAreDeleted()
+        {
+            Reporter.Log("first entry");
+            Assert.NotEmpty(Directory.GetFiles(Reporter.LogPath));
+
+            string old = Path.Combine(Reporter.LogPath, "old.log");
+            File.WriteAllText(old, "old");
+            // Mono takes a file's creation time from its last write time.
+            File.SetLastWriteTime(old, DateTime.Now.AddDays(-8));
+            string recent = Path.Combine(Reporter.LogPath, "recent.log");
+            File.WriteAllText(recent, "recent");
+            File.SetLastWriteTime(recent, DateTime.Now.AddDays(-7));
+            Reporter.CheckLogs();
+            Assert.False(File.Exists(old));
+            Assert.True(File.Exists(recent));
+        }
+    }
+}
