@@ -679,7 +679,7 @@ namespace Telvitor.UI
 
         private void startSelectedToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            foreach (MediaListviewItem item in this.lvItems.DownloadingItems)
+            foreach (MediaListviewItem item in this.lvItems.ReadyForDownloadItems)
             {
                 if (item.Selected)
                 {

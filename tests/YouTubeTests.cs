@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Telvitor.Http;
+using Telvitor.Parser;
+using Telvitor.Settings;
+using Telvitor.UI;
+using Xunit;
+
+namespace Telvitor.Tests
+{
+    public class YouTubeTests
+    {
+        const string Video = "http://www.youtube.com/watch?v=tvStubVid01";
+        const string Stream22 = "http://r1---sn-stand-in.googlevideo.com/videoplayback?id=tvStubVid01&itag=22";
+
+        static List<YouTubeItem> Parse(string link, PlaylistInfo window = null)
+        {
+            UI.UseStandIn();
+            YouTubeParser parser = (YouTubeParser)LinkParser.Parse(link);
+            if (window != null)
+            {
+                parser.SetPlaylistCount();
+                parser.PlaylistInfo = window;
+            }
+            List<YouTubeItem> items = new List<YouTubeItem>();
+            parser.OnItemInfo += item => items.Add((YouTubeItem)item);
+            parser.GetInfo();
+            return items;
+        }
+
+        static string NewSavePath()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            TelvitorSettings.SavePath = dir;
+            TelvitorSettings.ConversionEnabled = false;
+            TelvitorSettings.DuplicateMode = DuplicateMode.KeepBoth;
+            TelvitorSettings.VideoQuality = VideoQuality.High;
+            return dir;
+        }
+
+        static YouTubeListviewItem AddRow(frmMain form, string link)
+        {
+            YouTubeListviewItem row = new YouTubeListviewItem(Parse(link)[0]);
+            row.GetQualities();
+            row.DownloadDefaultImage();
+            form.AddItem(row);
+            Assert.True(UI.WaitFor(() => row.Item.HasQualities));
+            return row;
+        }
+
+        [Fact]
+        public void LinkParserKnowsEachLinkFormAndNotJunk()
+        {
+            Assert.Equal(0, ((YouTubeParser)LinkParser.Parse("look: https://www.youtube.com/watch?v=abc-_123XYZ now")).LinkType);
+            Assert.Equal(0, ((YouTubeParser)LinkParser.Parse("youtu.be/abc-_123XYZ")).LinkType);
+            Assert.Equal(1, ((YouTubeParser)LinkParser.Parse("http://www.youtube.com/playlist?list=PLx1")).LinkType);
+
+            YouTubeParser both = (YouTubeParser)LinkParser.Parse("http://m.youtube.com/watch?v=abc&list=PLx1");
+            Assert.True(both.IsMultipleChoice);
+            both.SwitchIDs();
+            Assert.Equal(1, both.LinkType);
+
+            Assert.IsType<SoundCloudParser>(LinkParser.Parse("https://soundcloud.com/artist/song"));
+            Assert.IsType<FacebookParser>(LinkParser.Parse("https://www.facebook.com/page/videos/123"));
+            Assert.IsType<MixcloudParser>(LinkParser.Parse("https://www.mixcloud.com/user/mix/"));
+            Assert.Null(LinkParser.Parse("http://www.youtube.com/ and some words"));
+            Assert.Null(LinkParser.Parse(""));
+        }
+
+        [Fact]
+        public void VideoInfoAndQualitiesAreReadAndAnUnreadableQualityIsReported()
+        {
+            YouTubeItem item = Parse("http://youtu.be/tvStubVid01").Single();
+            Assert.Equal("Sample Artist - First Song", item.Title);
+            Assert.Equal("Stand-in Channel", item.Author);
+            Assert.Equal("The first stand-in video.\r\nIts second line & a <tag>.", item.Description);
+            Assert.Equal("http://i.ytimg.com/vi/tvStubVid01/mqdefault.jpg", item.StandardThumbnailURL);
+            Assert.False(item.IsLive);
+
+            List<TelvitorException> reported = new List<TelvitorException>();
+            item.OnNonFatalException += reported.Add;
+            bool parsed = false;
+            item.QualitiesParsed += () => parsed = true;
+            item.GetQualities();
+
+            Assert.True(parsed);
+            Assert.Single(reported);
+            Assert.Equal(new[] { 720, 360, 360, 720, 360, 0 }, item.Qualities.Select(q => q.Height));
+            YouTubeQuality webm = item.Qualities[2], video = item.Qualities[3], audio = item.Qualities[5];
+            Assert.Equal(DownloadType.WebM, webm.Container);
+            Assert.Equal(128, webm.AudioBitrate);
+            Assert.Equal(YouTubeQualityType.Video, video.Type);
+            Assert.Equal(25, video.Fps);
+            Assert.Equal(YouTubeQualityType.Audio, audio.Type);
+            Assert.Equal(128, audio.AudioBitrate);
+            Assert.True(item.Qualities.All(q => q.Size > 0 && q.URL.StartsWith("http://")));
+        }
+
+        [Fact]
+        public void PlaylistGivesTheEntriesOfItsWindow()
+        {
+            List<YouTubeItem> items = Parse("http://www.youtube.com/playlist?list=PLtvStandInList01", new PlaylistInfo() { StartIndex = 2, TotalToRetrieve = 2 });
+            Assert.Equal(new[] { "tvListVid02", "tvListVid03" }, items.Select(i => i.ID));
+        }
+
+        [Fact]
+        public void PrivateUnknownAndUnansweredVideosRaiseTheirErrors()
+        {
+            TelvitorException denied = Assert.Throws<TelvitorException>(() => Parse("http://www.youtube.com/watch?v=tvPrivate01"));
+            Assert.Equal(TelvitorExceptionCode.AccessDenied, denied.ErrorCode);
+            Assert.Equal("This video is private.", denied.Message);
+            Assert.Equal(TelvitorExceptionCode.VideoUnavailable, Assert.Throws<TelvitorException>(() => Parse("http://www.youtube.com/watch?v=tvRemoved01")).ErrorCode);
+            Assert.Equal(TelvitorExceptionCode.VideoUnavailable, Assert.Throws<TelvitorException>(() => Parse("http://www.youtube.com/watch?v=noSuchVideo")).ErrorCode);
+
+            YouTubeParser parser = new YouTubeParser(Video);
+            TelvitorSettings.ProxyPort = 9;
+            try
+            {
+                Assert.Equal(TelvitorExceptionCode.NoServerResponse, Assert.Throws<TelvitorException>(() => parser.GetInfo()).ErrorCode);
+            }
+            finally
+            {
+                UI.UseStandIn();
+            }
+        }
+
+        [Fact]
+        public void PartialDownloaderFetchesAFileInChunksAndCanBeCancelled()
+        {
+            UI.UseStandIn();
+            string file = Path.Combine(NewSavePath(), "whole.mp4");
+            List<long> received = new List<long>();
+            PartialDownloader.DownloadCompletedEventArgs done = null;
+            PartialDownloader whole = new PartialDownloader(new Uri(Stream22), file);
+            whole.DownloadProgressChanged += (s, e) => received.Add(e.TotalBytesToReceive);
+            whole.DownloadCompleted += (s, e) => done = e;
+            whole.DownloadAsync();
+            Assert.True(UI.WaitFor(() => done != null));
+            Assert.Null(done.Error);
+            Assert.True(received.Last() > 5242880);
+            Assert.Equal(received.Last(), new FileInfo(file).Length);
+
+            done = null;
+            PartialDownloader cancelled = new PartialDownloader(new Uri(Stream22), file + "2");
+            cancelled.DownloadProgressChanged += (s, e) => cancelled.CancelAsync();
+            cancelled.DownloadCompleted += (s, e) => done = e;
+            cancelled.DownloadAsync();
+            Assert.True(UI.WaitFor(() => done != null));
+            Assert.True(done.Cancelled);
+            Assert.True(new FileInfo(file + "2").Length < received.Last());
+        }
+
+        [Fact]
+        public void StartAllDownloadsOneAtATimeWithOneSlot()
+        {
+            string dir = NewSavePath();
+            TelvitorSettings.MaximumSimultaneousDownloads = 1;
+            using (frmMain form = UI.NewMain())
+            {
+                MediaListview list = UI.Field<MediaListview>(form, "lvItems");
+                foreach (string id in new[] { "1", "2", "3" })
+                    AddRow(form, "http://www.youtube.com/watch?v=tvListVid0" + id);
+
+                int most = 0;
+                UI.Field<ToolStripMenuItem>(form, "startAllToolStripMenuItem").PerformClick();
+                Assert.True(UI.WaitFor(() =>
+                {
+                    most = Math.Max(most, list.DownloadingItems.Count);
+                    return list.DownloadedItems.Count == 3;
+                }));
+                Assert.Equal(1, most);
+                Assert.Equal(3, Directory.GetFiles(dir, "Playlist Song *.mp4").Length);
+            }
+        }
+
+        [Fact]
+        public void PastedVideoDownloadsTaggedAndTwiceKeepsBoth()
+        {
+            string dir = NewSavePath();
+            TelvitorSettings.SaveMetaData = true;
+            using (frmMain form = UI.NewMain())
+            {
+                MediaListview list = UI.Field<MediaListview>(form, "lvItems");
+                Clipboard.SetText(Video);
+                form.control_KeyDown(form, new KeyEventArgs(Keys.Control | Keys.V));
+                Assert.True(UI.WaitFor(() => list.Items.Count == 1));
+                YouTubeListviewItem row = (YouTubeListviewItem)list.Items[0];
+                Assert.True(UI.WaitFor(() => row.Item.HasQualities));
+                Assert.Equal(720, row.Item.Qualities[row.SelectedVideoQuality].Height);
+
+                for (int i = 0; i < 2; i++)
+                {
+                    row.Download();
+                    Assert.True(UI.WaitFor(() => row.Downloaded && !row.Downloading && !row.Converting));
+                }
+                Assert.Equal(dir + "\\Sample Artist - First Song_1.mp4", row.GetFilePath());
+                using (TagLib.File file = TagLib.File.Create(Path.Combine(dir, "Sample Artist - First Song.mp4")))
+                {
+                    Assert.Equal("First Song", file.Tag.Title);
+                    Assert.Equal("Sample Artist", file.Tag.FirstPerformer);
+                    Assert.Single(file.Tag.Pictures);
+                }
+            }
+        }
+    }
+}
