@@ -772,7 +772,7 @@ namespace Telvitor.Settings
                 else
                 {
                     string s2 = "0";
-                    SetString(pShowDownloadStats, s2);
+                    SetString(pMonitorClipboard, s2);
                     return false;
                 }
             }
