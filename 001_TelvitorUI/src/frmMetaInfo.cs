@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using Telvitor.Converter;
 
@@ -6,11 +7,75 @@ namespace Telvitor.UI
 {
     public partial class frmMetaInfo : Form
     {
+        #region Properties
         public MetaInfo MetaInfo { get; private set; }
+        #endregion
+        #region Constructors
+        public frmMetaInfo()
+        {
+            InitializeComponent();
+        }
+        #endregion
+        #region Private Events
+        private void frmMetaInfo_Load(object sender, EventArgs e)
+        {
+            txtTitle.Text = MetaInfo.Title;
+            txtArtist.Text = MetaInfo.Artist;
+            txtAlbum.Text = MetaInfo.Album;
+            txtGenre.Text = MetaInfo.Genre;
+            txtComment.Text = MetaInfo.Comment;
+            txtDescription.Text = MetaInfo.Description;
+            nudDisc.Value = MetaInfo.Disc;
+            nudDiscCount.Value = MetaInfo.DiscCount;
+            nudTrack.Value = MetaInfo.Track;
+            nudTrackCount.Value = MetaInfo.TrackCount;
+            pbCover.Image = MetaInfo.Cover;
+        }
 
+        private void btnCover_Click(object sender, EventArgs e)
+        {
+            using (OpenFileDialog dialog = new OpenFileDialog())
+            {
+                dialog.Filter = "Pictures|*.jpg;*.jpeg;*.png;*.bmp;*.gif|All files|*.*";
+                if (dialog.ShowDialog(this) == DialogResult.OK)
+                {
+                    pbCover.Image = new Bitmap(dialog.FileName);
+                }
+            }
+        }
+
+        private void btnOK_Click(object sender, EventArgs e)
+        {
+            // A new object, so the item's MetaInfo stays as it was until the caller takes this one.
+            MetaInfo = new MetaInfo()
+            {
+                Title = txtTitle.Text,
+                Artist = txtArtist.Text,
+                Album = txtAlbum.Text,
+                Genre = txtGenre.Text,
+                Comment = txtComment.Text,
+                Description = txtDescription.Text,
+                Disc = (int)nudDisc.Value,
+                DiscCount = (int)nudDiscCount.Value,
+                Track = (int)nudTrack.Value,
+                TrackCount = (int)nudTrackCount.Value,
+                Cover = (Bitmap)pbCover.Image
+            };
+            this.DialogResult = DialogResult.OK;
+        }
+
+        private void btnCancel_Click(object sender, EventArgs e)
+        {
+            this.DialogResult = DialogResult.Cancel;
+        }
+        #endregion
+        #region Public Methodes
         public DialogResult ShowDialog(IWin32Window owner, MetaInfo metaInfo)
         {
-            throw new NotImplementedException("issue [convert]");
+            // Set before base.ShowDialog, because Load runs inside it and reads it.
+            MetaInfo = metaInfo;
+            return base.ShowDialog(owner);
         }
+        #endregion
     }
 }

@@ -17,10 +17,12 @@ namespace Telvitor.Converter
 	public static class ConversionTypes
 	{
 		/// <summary>
-		/// The file extension, without the dot.
+		/// The file extension, without the dot. ac3 and eac3 are mp4 videos with that audio codec.
 		/// </summary>
 		public static string ToString(ConversionType type)
 		{
+			if (type == ConversionType.ac3 || type == ConversionType.eac3)
+				return "mp4";
 			return type.ToString();
 		}
 	}

@@ -1,4 +1,4 @@
-using System;
+using System.IO;
 
 namespace Telvitor.Converter
 {
@@ -6,7 +6,7 @@ namespace Telvitor.Converter
 	{
 		public static void Delete(string path)
 		{
-			throw new NotImplementedException("issue [convert]");
+			File.Delete(path);
 		}
 	}
 }
