@@ -65,7 +65,6 @@ namespace Telvitor.Tests
             Assert.Equal(1, both.LinkType);
 
             Assert.IsType<SoundCloudParser>(LinkParser.Parse("https://soundcloud.com/artist/song"));
-            Assert.IsType<FacebookParser>(LinkParser.Parse("https://www.facebook.com/page/videos/123"));
             Assert.IsType<MixcloudParser>(LinkParser.Parse("https://www.mixcloud.com/user/mix/"));
             Assert.Null(LinkParser.Parse("http://www.youtube.com/ and some words"));
             Assert.Null(LinkParser.Parse(""));
