@@ -206,5 +206,44 @@ namespace Telvitor.Tests
                 }
             }
         }
+
+        [Fact]
+        public void AdaptiveChoiceIsJoinedThenConverted()
+        {
+            string dir = NewSavePath();
+            TelvitorSettings.ConversionEnabled = true;
+            TelvitorSettings.ConversionFormat = (byte)Converter.ConversionType.mp3;
+            TelvitorSettings.DeleteOriginal = false;
+            using (frmMain form = UI.NewMain())
+            {
+                YouTubeListviewItem row = AddRow(form, "http://www.youtube.com/watch?v=tvAdaptive1");
+                Assert.Equal(YouTubeQualityType.Video, row.Item.Qualities[row.SelectedVideoQuality].Type);
+                row.Download();
+                Assert.True(UI.WaitFor(() => row.Downloaded && !row.Converting));
+                Assert.False(row.IsError, row.Error);
+                Assert.Equal(dir + "\\Adaptive Only Video.mp3", row.GetFilePath());
+                Assert.Equal(new[] { "Adaptive Only Video.mp3", "Adaptive Only Video.mp4" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(f => f));
+                using (TagLib.File joined = TagLib.File.Create(Path.Combine(dir, "Adaptive Only Video.mp4")))
+                {
+                    Assert.Equal(720, joined.Properties.VideoHeight);
+                    Assert.True(joined.Properties.AudioChannels > 0);
+                }
+            }
+        }
+
+        [Fact]
+        public void CancelAllRemovesThePartialFileAndSaysSo()
+        {
+            string dir = NewSavePath();
+            using (frmMain form = UI.NewMain())
+            {
+                YouTubeListviewItem row = AddRow(form, Video);
+                row.Download();
+                UI.Field<ToolStripMenuItem>(form, "cancelAllToolStripMenuItem").PerformClick();
+                Assert.True(UI.WaitFor(() => row.IsCancelled && !row.Downloading));
+                Assert.Equal("Download cancelled", row.Error);
+                Assert.Empty(Directory.GetFiles(dir));
+            }
+        }
     }
 }
