@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using Telvitor.Converter;
+using Telvitor.Parser;
+using Telvitor.Settings;
+using Telvitor.UI;
 using Xunit;
 
 namespace Telvitor.Tests
@@ -101,6 +104,45 @@ namespace Telvitor.Tests
             Assert.True(File.Exists(input));
             UI.Pump(500);
             Assert.Single(statuses);
+        }
+
+        [Fact]
+        public void ConvertedRowIsTaggedMp3AndTheOriginalIsDeleted()
+        {
+            TelvitorSettings.SavePath = dir;
+            TelvitorSettings.ConversionEnabled = true;
+            TelvitorSettings.ConversionFormat = (byte)ConversionType.mp3;
+            TelvitorSettings.AudioBitrate = (byte)AudioBitrate.kbps128;
+            TelvitorSettings.DeleteOriginal = true;
+            TelvitorSettings.SaveMetaData = true;
+            TelvitorSettings.ParseTitleAndArtist = true;
+            TelvitorSettings.VideoQuality = VideoQuality.High;
+            using (frmMain form = UI.NewMain())
+            {
+                WebsiteParser parser = LinkParser.Parse("http://www.youtube.com/watch?v=tvStubVid01");
+                YouTubeListviewItem row = null;
+                parser.OnItemInfo += item => row = new YouTubeListviewItem((YouTubeItem)item);
+                parser.GetInfo();
+                row.GetQualities();
+                row.DownloadDefaultImage();
+                form.AddItem(row);
+                Assert.True(UI.WaitFor(() => row.Item.HasQualities));
+
+                row.Download();
+                Assert.True(UI.WaitFor(() => row.Downloaded && !row.Downloading && !row.Converting));
+
+                Assert.False(row.IsError, row.Error);
+                Assert.Equal(dir + "\\Sample Artist - First Song.mp3", row.GetFilePath());
+                Assert.Equal(new[] { "Sample Artist - First Song.mp3" }, Array.ConvertAll(Directory.GetFiles(dir), Path.GetFileName));
+                Assert.Equal("mp3,128000", Run("ffprobe", "-v error -select_streams a -show_entries stream=codec_name,bit_rate -of csv=p=0 \"" + dir + "/Sample Artist - First Song.mp3\"").Trim());
+                using (TagLib.File file = TagLib.File.Create(dir + "/Sample Artist - First Song.mp3"))
+                {
+                    Assert.Equal("First Song", file.Tag.Title);
+                    Assert.Equal("Sample Artist", file.Tag.FirstPerformer);
+                    Assert.Equal("Stand-in Channel", file.Tag.Album);
+                    Assert.Single(file.Tag.Pictures);
+                }
+            }
         }
     }
 }
