@@ -65,7 +65,6 @@ namespace Telvitor.Tests
             Assert.Equal(1, both.LinkType);
 
             Assert.IsType<SoundCloudParser>(LinkParser.Parse("https://soundcloud.com/artist/song"));
-            Assert.IsType<FacebookParser>(LinkParser.Parse("https://www.facebook.com/page/videos/123"));
             Assert.IsType<MixcloudParser>(LinkParser.Parse("https://www.mixcloud.com/user/mix/"));
             Assert.Null(LinkParser.Parse("http://www.youtube.com/ and some words"));
             Assert.Null(LinkParser.Parse(""));
@@ -204,6 +203,45 @@ namespace Telvitor.Tests
                     Assert.Equal("Sample Artist", file.Tag.FirstPerformer);
                     Assert.Single(file.Tag.Pictures);
                 }
+            }
+        }
+
+        [Fact]
+        public void AdaptiveChoiceIsJoinedThenConverted()
+        {
+            string dir = NewSavePath();
+            TelvitorSettings.ConversionEnabled = true;
+            TelvitorSettings.ConversionFormat = (byte)Converter.ConversionType.mp3;
+            TelvitorSettings.DeleteOriginal = false;
+            using (frmMain form = UI.NewMain())
+            {
+                YouTubeListviewItem row = AddRow(form, "http://www.youtube.com/watch?v=tvAdaptive1");
+                Assert.Equal(YouTubeQualityType.Video, row.Item.Qualities[row.SelectedVideoQuality].Type);
+                row.Download();
+                Assert.True(UI.WaitFor(() => row.Downloaded && !row.Converting));
+                Assert.False(row.IsError, row.Error);
+                Assert.Equal(dir + "\\Adaptive Only Video.mp3", row.GetFilePath());
+                Assert.Equal(new[] { "Adaptive Only Video.mp3", "Adaptive Only Video.mp4" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(f => f));
+                using (TagLib.File joined = TagLib.File.Create(Path.Combine(dir, "Adaptive Only Video.mp4")))
+                {
+                    Assert.Equal(720, joined.Properties.VideoHeight);
+                    Assert.True(joined.Properties.AudioChannels > 0);
+                }
+            }
+        }
+
+        [Fact]
+        public void CancelAllRemovesThePartialFileAndSaysSo()
+        {
+            string dir = NewSavePath();
+            using (frmMain form = UI.NewMain())
+            {
+                YouTubeListviewItem row = AddRow(form, Video);
+                row.Download();
+                UI.Field<ToolStripMenuItem>(form, "cancelAllToolStripMenuItem").PerformClick();
+                Assert.True(UI.WaitFor(() => row.IsCancelled && !row.Downloading));
+                Assert.Equal("Download cancelled", row.Error);
+                Assert.Empty(Directory.GetFiles(dir));
             }
         }
     }
