@@ -614,7 +614,7 @@ namespace Telvitor.UI
 
         private void checkForUpdatesToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Updater.CheckForUpdate(this);
+            Updater.CheckForUpdate(this, true, false);
         }
 
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)
