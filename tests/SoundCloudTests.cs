@@ -1,7 +1,11 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
 using Telvitor.Parser;
 using Telvitor.Settings;
+using Telvitor.UI;
 using Xunit;
 
 namespace Telvitor.Tests
@@ -16,6 +20,74 @@ namespace Telvitor.Tests
             parser.OnItemInfo += item => items.Add((SoundCloudItem)item);
             parser.GetInfo();
             return items;
+        }
+
+        static MediaListview Paste(frmMain form, string link, int items)
+        {
+            MediaListview list = UI.Field<MediaListview>(form, "lvItems");
+            Clipboard.SetText(link);
+            form.control_KeyDown(form, new KeyEventArgs(Keys.Control | Keys.V));
+            Assert.True(UI.WaitFor(() => list.Items.Count == items && UI.Status(form) == "Waiting for user interaction ..."));
+            return list;
+        }
+
+        [Fact]
+        public void FirstPasteRefreshesTheRefusedIDAndStartGivesATaggedMp3()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            TelvitorSettings.SavePath = dir;
+            TelvitorSettings.ConversionEnabled = true;
+            TelvitorSettings.ConversionFormat = (byte)Converter.ConversionType.mp3;
+            TelvitorSettings.DeleteOriginal = true;
+            TelvitorSettings.SaveMetaData = true;
+            TelvitorSettings.SoundCloudClientID = "YOUR_SOUNDCLOUD_CLIENT_ID";
+            using (frmMain form = UI.NewMain())
+            {
+                SoundCloudListiewItem row = (SoundCloudListiewItem)Paste(form, Track, 1).Items[0];
+                Assert.NotEqual("YOUR_SOUNDCLOUD_CLIENT_ID", TelvitorSettings.SoundCloudClientID);
+                Assert.Equal("Nightfalls", row.MetaInfo.Artist);
+                Assert.Equal(100, row.MetaInfo.Cover.Width);
+
+                row.Download();
+                Assert.True(UI.WaitFor(() => row.Downloaded && !row.Converting));
+                Assert.False(row.IsError, row.Error);
+                Assert.Equal(new[] { dir + "/City Rain.mp3" }, Directory.GetFiles(dir));
+                using (TagLib.File file = TagLib.File.Create(Path.Combine(dir, "City Rain.mp3")))
+                {
+                    Assert.Equal("City Rain", file.Tag.Title);
+                    Assert.Equal("Nightfalls", file.Tag.FirstPerformer);
+                    Assert.Single(file.Tag.Pictures);
+                    Assert.Equal(5, (int)Math.Round(file.Properties.Duration.TotalSeconds));
+                }
+            }
+        }
+
+        [Fact]
+        public void SameTrackTwiceIsAddedOnce()
+        {
+            using (frmMain form = UI.NewMain())
+            {
+                List<string> statuses = new List<string>();
+                UI.Field<Label>(form, "lblStatus").TextChanged += (s, e) => statuses.Add(UI.Status(form));
+                Paste(form, Track, 1);
+                Assert.DoesNotContain("This song is already on the download list", statuses);
+                Paste(form, Track, 1);
+                Assert.Contains("This song is already on the download list", statuses);
+            }
+        }
+
+        [Fact]
+        public void SetLinkAddsTheSliceOfThePlaylistSettings()
+        {
+            TelvitorSettings.ShowPlaylistWindow = false;
+            TelvitorSettings.PlaylistStartNumber = 2;
+            TelvitorSettings.PlaylistQuantity = 2;
+            using (frmMain form = UI.NewMain())
+            {
+                MediaListview list = Paste(form, "https://soundcloud.com/nightfalls/sets/after-dark", 2);
+                Assert.Equal(new[] { "71003", "71004" }, list.MediaItems.Select(i => i.ID));
+                Assert.Equal("Paper Moon", list.MediaItems[0].MetaInfo.Title);
+            }
         }
 
         [Fact]

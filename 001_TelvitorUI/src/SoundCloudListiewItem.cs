@@ -1,9 +1,12 @@
-using System;
+using System.Drawing;
+
+using Telvitor.Converter;
 using Telvitor.Parser;
+using Telvitor.Resources;
 
 namespace Telvitor.UI
 {
-	internal class SoundCloudListiewItem : MediaListviewItem
+	internal class SoundCloudListiewItem : DownloadListviewItem
 	{
 		public SoundCloudListiewItem(SoundCloudItem item)
 			: base(item)
@@ -15,34 +18,36 @@ namespace Telvitor.UI
 			get { return (SoundCloudItem)base.item; }
 		}
 
+		#region DownloadListviewItem
 
-		public override void DownloadDefaultImage()
+		/// <summary>
+		/// The stream is an mp3. Converted to mp3 (at the chosen bitrate), it is downloaded under
+		/// another name, as ffmpeg cannot write the file it reads.
+		/// </summary>
+		protected override string Extension
 		{
-			throw new NotImplementedException("issue [soundcloud]");
+			get { return Convert && ConversionFormat == ConversionType.mp3 ? "128.mp3" : "mp3"; }
 		}
 
-		public override void Download()
+		protected override string[] GetDownloadURLs()
 		{
-			throw new NotImplementedException("issue [soundcloud]");
-		}
-
-		protected override void StartConversion()
-		{
-			throw new NotImplementedException("issue [soundcloud]");
-		}
-
-		public override string GetFilePath()
-		{
-			throw new NotImplementedException("issue [soundcloud]");
+			return new[] { Item.StreamURL };
 		}
 
 		public override void SetMetaInfo(bool initialize)
 		{
+			FillMetaInfo(initialize, Item.Title, Item.Artist, Item.Description);
 		}
 
-		public override void SetMenuStrip()
+		public override void DownloadDefaultImage()
 		{
-			this.ContextMenuStrip = new System.Windows.Forms.ContextMenuStrip();
+			// Tracks without artwork have a null artwork_url.
+			if (Item.ArtworkURL == null)
+				MetaInfo.Cover = (Bitmap)TelvitorResources.Logo_No_Border;
+			else
+				DownloadCover(Item.ArtworkURL);
 		}
+
+		#endregion DownloadListviewItem
 	}
 }
