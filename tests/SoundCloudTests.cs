@@ -47,6 +47,10 @@ namespace Telvitor.Tests
                 Assert.NotEqual("YOUR_SOUNDCLOUD_CLIENT_ID", TelvitorSettings.SoundCloudClientID);
                 Assert.Equal("Nightfalls", row.MetaInfo.Artist);
                 Assert.Equal(100, row.MetaInfo.Cover.Width);
+                // The row was made on the parser's thread; its menu must still open on the list.
+                row.ContextMenuStrip.Show(row, System.Drawing.Point.Empty);
+                Assert.True(UI.WaitFor(() => row.ContextMenuStrip.Height > 100, 3000));
+                row.ContextMenuStrip.Close();
 
                 row.Download();
                 Assert.True(UI.WaitFor(() => row.Downloaded && !row.Converting));
