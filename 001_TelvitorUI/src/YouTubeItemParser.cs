@@ -10,6 +10,7 @@ namespace Telvitor.UI
 	public class YouTubeItemParser
 	{
 		private frmMain mainForm;
+		private bool foundDuplicate;
 
 		public YouTubeItemParser()
 		{
@@ -87,9 +88,11 @@ namespace Telvitor.UI
 			{
 				// Runs on every exit path, including the early return when playlist info is null,
 				// so the link is always released from addingLinks and the button reset. The error
-				// callback above may set its own status after this one.
+				// callback above may set its own status after this one; a duplicate's status stays.
 				mainForm.addingLinks.Remove(ytbParser.Link);
-				mainForm.SetStatus("Waiting for user interaction ...");
+				if (!foundDuplicate)
+					mainForm.SetStatus("Waiting for user interaction ...");
+				foundDuplicate = false;
 				mainForm.SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
 			}
 		}
@@ -153,6 +156,7 @@ namespace Telvitor.UI
 				if (mainForm.CheckDuplicates(youtubeItem))
 				{
 					mainForm.SetStatus("This video is already on the download list");
+					foundDuplicate = true;
 				}
 				else if (youtubeItem.IsLive)
 				{

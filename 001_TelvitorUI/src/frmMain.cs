@@ -671,6 +671,8 @@ namespace Telvitor.UI
 
         private void cancelAllToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            // As the Stop button does: no queued item starts in a freed slot.
+            this.stoppedDownloading = true;
             foreach (MediaListviewItem item in this.lvItems.DownloadingItems)
             {
                 item.Stop();
@@ -941,9 +943,10 @@ namespace Telvitor.UI
         {
             using (SaveFileDialog saveFile = new SaveFileDialog() { Filter = "Telvitor file (*.telvitor)|*.telvitor", DefaultExt = "telvitor", Title = "Choose a save location", FileName = "Telvitor downloads @ " + DateTime.Now.ToLongDateString() ?? "" })
             {
+                bool saveAll = true;
                 if ((this.lvItems.DownloadedItems.Count > 0 || this.lvItems.DownloadingItems.Count > 0))
                     if (MessageBox.Show("Do you want to save the downloaded and/or downloading items as well ?", "Save downloaded ?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
-                        return;
+                        saveAll = false;
 
                 if (saveFile.ShowDialog() == DialogResult.OK)
                 {
@@ -952,7 +955,8 @@ namespace Telvitor.UI
                         foreach (MediaListviewItem item in this.lvItems.Items)
                         {
                             // One link per line is the format ParseFile reads back.
-                            sw.WriteLine(item.Link);
+                            if (saveAll || (!item.Downloaded && !item.Downloading && !item.Converting))
+                                sw.WriteLine(item.Link);
                         }
                     }
                 }
