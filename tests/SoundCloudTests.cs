@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Telvitor.Controls;
 using Telvitor.Parser;
 using Telvitor.Settings;
 using Telvitor.UI;
@@ -27,7 +28,7 @@ namespace Telvitor.Tests
             MediaListview list = UI.Field<MediaListview>(form, "lvItems");
             Clipboard.SetText(link);
             form.control_KeyDown(form, new KeyEventArgs(Keys.Control | Keys.V));
-            Assert.True(UI.WaitFor(() => list.Items.Count == items && UI.Status(form) == "Waiting for user interaction ..."));
+            Assert.True(UI.WaitFor(() => list.Items.Count == items && UI.Field<VDownloadButton>(form, "btnDownload").Mode == VDownloadButton.VDownloadButtonMode.Start));
             return list;
         }
 
@@ -71,12 +72,10 @@ namespace Telvitor.Tests
         {
             using (frmMain form = UI.NewMain())
             {
-                List<string> statuses = new List<string>();
-                UI.Field<Label>(form, "lblStatus").TextChanged += (s, e) => statuses.Add(UI.Status(form));
                 Paste(form, Track, 1);
-                Assert.DoesNotContain("This song is already on the download list", statuses);
+                Assert.Equal("Waiting for user interaction ...", UI.Status(form));
                 Paste(form, Track, 1);
-                Assert.Contains("This song is already on the download list", statuses);
+                Assert.Equal("This song is already on the download list", UI.Status(form));
             }
         }
 

@@ -13,6 +13,7 @@ namespace Telvitor.UI
     public class SoundCloudItemParser
     {
         frmMain mainForm;
+        bool foundDuplicate;
 
         public SoundCloudItemParser() 
         {
@@ -145,9 +146,11 @@ namespace Telvitor.UI
             {
                 // This runs on every exit path, including the early return when no playlist info
                 // comes back and every caught error. It frees the link so it can be added again
-                // and puts the form back into its idle state.
+                // and puts the form back into its idle state; a duplicate's status stays.
                 mainForm.addingLinks.Remove(scParser.Link);
-                mainForm.SetStatus("Waiting for user interaction ...");
+                if (!foundDuplicate)
+                    mainForm.SetStatus("Waiting for user interaction ...");
+                foundDuplicate = false;
                 mainForm.SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
             }
         }
@@ -165,6 +168,7 @@ namespace Telvitor.UI
                 if (mainForm.CheckDuplicates(scItem))
                 {
                     mainForm.SetStatus("This song is already on the download list");
+                    foundDuplicate = true;
                     return;
                 }
 
