@@ -20,13 +20,9 @@ namespace Telvitor.UI
 
 		#region DownloadListviewItem
 
-		/// <summary>
-		/// The stream is an mp3. Converted to mp3 (at the chosen bitrate), it is downloaded under
-		/// another name, as ffmpeg cannot write the file it reads.
-		/// </summary>
 		protected override string Extension
 		{
-			get { return Convert && ConversionFormat == ConversionType.mp3 ? "128.mp3" : "mp3"; }
+			get { return "mp3"; }
 		}
 
 		protected override string[] GetDownloadURLs()

@@ -943,10 +943,9 @@ namespace Telvitor.UI
         {
             using (SaveFileDialog saveFile = new SaveFileDialog() { Filter = "Telvitor file (*.telvitor)|*.telvitor", DefaultExt = "telvitor", Title = "Choose a save location", FileName = "Telvitor downloads @ " + DateTime.Now.ToLongDateString() ?? "" })
             {
-                bool saveAll = true;
                 if ((this.lvItems.DownloadedItems.Count > 0 || this.lvItems.DownloadingItems.Count > 0))
                     if (MessageBox.Show("Do you want to save the downloaded and/or downloading items as well ?", "Save downloaded ?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
-                        saveAll = false;
+                        return;
 
                 if (saveFile.ShowDialog() == DialogResult.OK)
                 {
@@ -955,8 +954,7 @@ namespace Telvitor.UI
                         foreach (MediaListviewItem item in this.lvItems.Items)
                         {
                             // One link per line is the format ParseFile reads back.
-                            if (saveAll || (!item.Downloaded && !item.Downloading && !item.Converting))
-                                sw.WriteLine(item.Link);
+                            sw.WriteLine(item.Link);
                         }
                     }
                 }
