@@ -55,13 +55,25 @@ namespace Telvitor.UI
                 Genre = txtGenre.Text,
                 Comment = txtComment.Text,
                 Description = txtDescription.Text,
-                Disc = (int)nudDisc.Value,
-                DiscCount = (int)nudDiscCount.Value,
-                Track = (int)nudTrack.Value,
-                TrackCount = (int)nudTrackCount.Value,
+                Disc = Number(nudDisc),
+                DiscCount = Number(nudDiscCount),
+                Track = Number(nudTrack),
+                TrackCount = Number(nudTrackCount),
                 Cover = (Bitmap)pbCover.Image
             };
             this.DialogResult = DialogResult.OK;
+        }
+
+        /// <summary>
+        /// The number shown. Under Mono, Value can miss a number typed over the selected text
+        /// until the box is edited a second time.
+        /// </summary>
+        private static int Number(NumericUpDown nud)
+        {
+            decimal number;
+            if (decimal.TryParse(nud.Text, out number))
+                return (int)Math.Max(nud.Minimum, Math.Min(nud.Maximum, number));
+            return (int)nud.Value;
         }
 
         private void btnCancel_Click(object sender, EventArgs e)
