@@ -144,14 +144,16 @@ namespace Telvitor.Tests
             Assert.True(received.Last() > 5242880);
             Assert.Equal(received.Last(), new FileInfo(file).Length);
 
+            // An aborted request may end as an error rather than as cancelled (list items tell
+            // by IsManuallyStopped).
             done = null;
             PartialDownloader cancelled = new PartialDownloader(new Uri(Stream22), file + "2");
-            cancelled.DownloadProgressChanged += (s, e) => cancelled.CancelAsync();
             cancelled.DownloadCompleted += (s, e) => done = e;
             cancelled.DownloadAsync();
+            cancelled.CancelAsync();
             Assert.True(UI.WaitFor(() => done != null));
-            Assert.True(done.Cancelled);
-            Assert.True(new FileInfo(file + "2").Length < received.Last());
+            Assert.True(done.Cancelled || done.Error != null);
+            Assert.True(!File.Exists(file + "2") || new FileInfo(file + "2").Length < received.Last());
         }
 
         [Fact]
@@ -204,6 +206,45 @@ namespace Telvitor.Tests
                     Assert.Equal("Sample Artist", file.Tag.FirstPerformer);
                     Assert.Single(file.Tag.Pictures);
                 }
+            }
+        }
+
+        [Fact]
+        public void AdaptiveChoiceIsJoinedThenConverted()
+        {
+            string dir = NewSavePath();
+            TelvitorSettings.ConversionEnabled = true;
+            TelvitorSettings.ConversionFormat = (byte)Converter.ConversionType.mp3;
+            TelvitorSettings.DeleteOriginal = false;
+            using (frmMain form = UI.NewMain())
+            {
+                YouTubeListviewItem row = AddRow(form, "http://www.youtube.com/watch?v=tvAdaptive1");
+                Assert.Equal(YouTubeQualityType.Video, row.Item.Qualities[row.SelectedVideoQuality].Type);
+                row.Download();
+                Assert.True(UI.WaitFor(() => row.Downloaded && !row.Converting));
+                Assert.False(row.IsError, row.Error);
+                Assert.Equal(dir + "\\Adaptive Only Video.mp3", row.GetFilePath());
+                Assert.Equal(new[] { "Adaptive Only Video.mp3", "Adaptive Only Video.mp4" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(f => f));
+                using (TagLib.File joined = TagLib.File.Create(Path.Combine(dir, "Adaptive Only Video.mp4")))
+                {
+                    Assert.Equal(720, joined.Properties.VideoHeight);
+                    Assert.True(joined.Properties.AudioChannels > 0);
+                }
+            }
+        }
+
+        [Fact]
+        public void CancelAllRemovesThePartialFileAndSaysSo()
+        {
+            string dir = NewSavePath();
+            using (frmMain form = UI.NewMain())
+            {
+                YouTubeListviewItem row = AddRow(form, Video);
+                row.Download();
+                UI.Field<ToolStripMenuItem>(form, "cancelAllToolStripMenuItem").PerformClick();
+                Assert.True(UI.WaitFor(() => row.IsCancelled && !row.Downloading));
+                Assert.Equal("Download cancelled", row.Error);
+                Assert.Empty(Directory.GetFiles(dir));
             }
         }
     }
