@@ -240,7 +240,7 @@ namespace Telvitor.UI
             }
         }
 
-        private void Redraw()
+        protected void Redraw()
         {
             try
             {

@@ -64,6 +64,8 @@ namespace Telvitor.UI
 			Item.QualitiesFailed += new Action<TelvitorException>(Item_QualitiesFailed);
 
 			Convert = false;
+			// The base constructor built the menu while Convert still held the setting.
+			SetMenuStrip();
 		}
 
 		private void Item_QualitiesFailed(TelvitorException obj)
@@ -102,7 +104,7 @@ namespace Telvitor.UI
 			// create and set the streamhandler
 			streamHandler = new YouTubeStreamHandler(Item.Qualities[SelectedQuality]);
 
-			Invalidate();
+			Redraw();
 		}
 
 		private void SelectPreferredQuality()
@@ -319,6 +321,7 @@ namespace Telvitor.UI
 					if (malf.ShowDialog(this, Item.Qualities, SelectedQuality) == DialogResult.OK)
 					{
 						this.SelectedQuality = malf.SelectedVideoQuality;
+						streamHandler = new YouTubeStreamHandler(Item.Qualities[SelectedQuality]);
 					}
 				} else
 					MessageBox.Show("You can't change the quality when downloading", "In progress",
@@ -682,16 +685,16 @@ namespace Telvitor.UI
 
 				#region Duplicate check
 				string saveas = Filename;
-				// A name counts as taken if either the raw container file or, when converting, the
-				// converted output exists. This stops either file from being overwritten.
+				// A name counts as taken if either the raw container file or the output (the
+				// converted file, else the .mp4) exists. This stops either file from being overwritten.
 				if (File.Exists(TelvitorSettings.SavePath + "\\" + saveas + "." + DownloadTypes.ToString(Item.Qualities[SelectedQuality].Container)) ||
-					(Convert && File.Exists(TelvitorSettings.SavePath + "\\" + saveas + "." + ConversionTypes.ToString(ConversionFormat))))
+					File.Exists(TelvitorSettings.SavePath + "\\" + saveas + "." + (Convert ? ConversionTypes.ToString(ConversionFormat) : "mp4")))
 				{
 					if (TelvitorSettings.DuplicateMode == DuplicateMode.KeepBoth)
 					{
 						int i = 1;
 						while (File.Exists(TelvitorSettings.SavePath + "\\" + saveas + "." + DownloadTypes.ToString(Item.Qualities[SelectedQuality].Container)) ||
-							   (Convert && File.Exists(TelvitorSettings.SavePath + "\\" + saveas + "." + ConversionTypes.ToString(ConversionFormat))))
+							   File.Exists(TelvitorSettings.SavePath + "\\" + saveas + "." + (Convert ? ConversionTypes.ToString(ConversionFormat) : "mp4")))
 						{
 							// Tries Filename_1, Filename_2, and so on until neither candidate file
 							// exists. The suffix is always appended to the base Filename, never
@@ -737,8 +740,9 @@ namespace Telvitor.UI
 		{
 			// CancelAsync comes from two places. Stop and Cancel leave isRecording true, so the
 			// partial file is deleted. StopRecording clears isRecording first, so what was
-			// recorded is kept and converted.
-			if (e.Cancelled)
+			// recorded is kept and converted. A Stop while no part was loading (CancelAsync
+			// then does nothing) is taken up when the next part arrives.
+			if (e.Cancelled || IsManuallyStopped)
 			{
 				if (isRecording)
 				{
@@ -851,7 +855,7 @@ namespace Telvitor.UI
 			// Repaints only when the count has grown, which avoids redundant invalidations on
 			// repeated progress events.
 			if (previousBytesReceived < e.BytesReceived)
-				Invalidate();
+				Redraw();
 
 			previousBytesReceived = e.BytesReceived;
 		}

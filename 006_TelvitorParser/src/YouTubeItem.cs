@@ -98,6 +98,9 @@ namespace Telvitor.Parser
 				Dictionary<string, string> info = GetVideoInfo(ID);
 				ReadQualities(qualities, info, "url_encoded_fmt_stream_map", false);
 				ReadQualities(qualities, info, "adaptive_fmts", true);
+				// A live stream's variants are in the HLS master playlist named by hlsvp.
+				if (IsLive && info.ContainsKey("hlsvp"))
+					qualities.AddRange(YouTubeStreamHandler.ReadQualities(info["hlsvp"]));
 				if (qualities.Count == 0)
 					throw new TelvitorException(TelvitorExceptionCode.NoQualities, "No qualities found for " + ID);
 			}

@@ -1,9 +1,12 @@
 """Stand-in for YouTube: get_video_info (the video's fields and its stream maps), the watch page
 (description), the playlist page (its video ids), thumbnails on i.ytimg.com and the streams on
-googlevideo.com (HEAD and byte ranges). Everything is computed from the "youtube" section of
-catalog.json; the streams are files made with ffmpeg when the server starts."""
+googlevideo.com (HEAD and byte ranges), and live broadcasts (HLS playlists and their parts).
+Everything is computed from the "youtube" section of catalog.json; the streams are files made with
+ffmpeg when the server starts."""
 import html
 import os
+import threading
+import time
 import urllib.parse
 import zlib
 
@@ -99,8 +102,7 @@ def video_info(req):
             'url_encoded_fmt_stream_map': ','.join(_stream_entry(video, i) for i in formats if i not in ADAPTIVE),
             'adaptive_fmts': ','.join(_stream_entry(video, i) for i in formats if i in ADAPTIVE),
         }
-        if video.get('kind') == 'live':
-            fields['live_playback'] = '1'
+        fields.update(live_fields(video))
     req.send(200, urllib.parse.urlencode(fields), 'application/x-www-form-urlencoded')
 
 
@@ -156,8 +158,103 @@ def stream(req):
     req.send_file(media.path(FORMATS[itag][0]), FORMATS[itag][1].split(';')[0])
 
 
+# Live broadcasts. A "live" video broadcasts for its catalog "live_seconds" from the first request
+# for it: meanwhile its get_video_info says live_playback=1 and names an HLS master playlist
+# (hlsvp) of two variants, and each variant's media playlist gains a 2-second MPEG-TS part every
+# 2 seconds, listing the last five. When the time is up the playlists end (#EXT-X-ENDLIST) and
+# get_video_info says no more that it is live. A get_video_info starts the broadcast again when
+# no playlist or part of it was asked for in the last LIVE_REST seconds (nobody records it: a new
+# paste, the next test); a recorder asks for the information right after reading the playlist,
+# so it keeps seeing the broadcast and its end.
+LIVE_HOST = 'http://manifest.googlevideo.com'
+PART_SECONDS = 2
+LISTED_PARTS = 5
+LIVE_REST = 4
+# itag: picture size, CODECS, audio bitrate in kbit/s, as YouTube's live variants had them.
+LIVE_FORMATS = {
+    93: ('640x360', 'avc1.4d401e,mp4a.40.2', 128),
+    92: ('426x240', 'avc1.4d4015,mp4a.40.2', 48),
+}
+LIVE_VIDEOS = {v['id']: v for v in SECTION['videos'] if v.get('kind') == 'live'}
+_broadcasts = {}
+_broadcasts_lock = threading.Lock()
+
+
+def _part_name(itag, n):
+    return 'ytlive%d_%03d.ts' % (itag, n)
+
+
+# Part n of a variant: its own two seconds, its timestamps following part n - 1.
+for _itag, (_size, _codecs, _kbps) in LIVE_FORMATS.items():
+    for _n in range(max([v['live_seconds'] for v in LIVE_VIDEOS.values()] or [0]) // PART_SECONDS):
+        media.recipe(_part_name(_itag, _n),
+                     ['-f', 'lavfi', '-i', 'testsrc2=size=%s:rate=25:duration=%d' % (_size, PART_SECONDS),
+                      '-f', 'lavfi', '-i', 'sine=frequency=%d:duration=%d' % (440 + 40 * _n, PART_SECONDS)]
+                     + H264 + ['-c:a', 'aac', '-b:a', '%dk' % _kbps, '-output_ts_offset', str(_n * PART_SECONDS)])
+
+
+def _broadcast_seconds(video, info):
+    """How long the video's broadcast has been running, started (again) as described above;
+    times holds its start and the last request for a playlist or part."""
+    now = time.monotonic()
+    with _broadcasts_lock:
+        times = _broadcasts.get(video['id'])
+        if times is None or (info and now - times[1] > LIVE_REST):
+            times = _broadcasts[video['id']] = [now, now]
+        elif not info:
+            times[1] = now
+        return now - times[0]
+
+
+def live_fields(video):
+    if video.get('kind') != 'live' or _broadcast_seconds(video, True) >= video['live_seconds']:
+        return {}
+    return {'live_playback': '1', 'hlsvp': '%s/api/manifest/hls_variant/id/%s/file/index.m3u8' % (LIVE_HOST, video['id'])}
+
+
+def live(req):
+    """The master playlist, a variant's media playlist and its parts, named by path fields
+    (/id/<video>/itag/<itag>/sq/<part>) as YouTube named them."""
+    path = req.path.strip('/').split('/')
+    names = path[3:] if path[0] == 'api' else path[1:]
+    fields = dict(zip(names[0::2], names[1::2]))
+    video = LIVE_VIDEOS.get(fields.get('id'))
+    itag = int(fields['itag']) if fields.get('itag', '').isdigit() else 0
+    master = path[:3] == ['api', 'manifest', 'hls_variant']
+    if video is None or not master and itag not in LIVE_FORMATS:
+        req.not_found()
+        return
+    seconds = _broadcast_seconds(video, False)
+    made = min(int(seconds // PART_SECONDS) + 1, video['live_seconds'] // PART_SECONDS)
+    if path[0] == 'videoplayback':
+        if not fields.get('sq', '').isdigit() or int(fields['sq']) >= made:
+            req.not_found()
+        else:
+            req.send_file(media.path(_part_name(itag, int(fields['sq']))), 'video/mp2t')
+        return
+
+    lines = ['#EXTM3U']
+    if master:
+        lines.append('#EXT-X-INDEPENDENT-SEGMENTS')
+        for i, (size, codecs, _) in LIVE_FORMATS.items():
+            bandwidth = os.path.getsize(media.path(_part_name(i, 0))) * 8 // PART_SECONDS
+            lines += ['#EXT-X-STREAM-INF:BANDWIDTH=%d,CODECS="%s",RESOLUTION=%s,FRAME-RATE=25' % (bandwidth, codecs, size),
+                      '%s/api/manifest/hls_playlist/id/%s/itag/%d/file/index.m3u8' % (LIVE_HOST, video['id'], i)]
+    else:
+        first = max(0, made - LISTED_PARTS)
+        lines += ['#EXT-X-VERSION:3', '#EXT-X-TARGETDURATION:%d' % PART_SECONDS, '#EXT-X-MEDIA-SEQUENCE:%d' % first]
+        for n in range(first, made):
+            lines += ['#EXTINF:%d.0,' % PART_SECONDS,
+                      '%s/videoplayback/id/%s/itag/%d/source/yt_live_broadcast/sq/%d/file/seg.ts' % (STREAM_HOST, video['id'], itag, n)]
+        if seconds >= video['live_seconds']:
+            lines.append('#EXT-X-ENDLIST')
+    req.send(200, '\n'.join(lines) + '\n', 'application/vnd.apple.mpegurl')
+
+
 def handle(req):
-    if req.host.endswith('googlevideo.com'):
+    if req.host == 'manifest.googlevideo.com' or req.path.startswith('/videoplayback/'):
+        live(req)
+    elif req.host.endswith('googlevideo.com'):
         stream(req)
     elif req.host.endswith('ytimg.com'):
         thumbnail(req)
