@@ -855,7 +855,7 @@ namespace Telvitor.UI
 			// Repaints only when the count has grown, which avoids redundant invalidations on
 			// repeated progress events.
 			if (previousBytesReceived < e.BytesReceived)
-				Redraw();
+				BeginInvoke(new MethodInvoker(Invalidate));
 
 			previousBytesReceived = e.BytesReceived;
 		}
