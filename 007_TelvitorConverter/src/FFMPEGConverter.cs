@@ -99,7 +99,7 @@ namespace Telvitor.Converter
 				FileUtils.Delete(output);
 		}
 
-		private static string FFMPEGPath()
+		public static string FFMPEGPath()
 		{
 			// A copy in the program's folder comes first (Windows), else ffmpeg from the PATH.
 			string local = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ffmpeg.exe");
