@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Telvitor.Controls;
@@ -18,7 +19,8 @@ namespace Telvitor.Tests
             using (frmMain form = UI.NewMain())
             {
                 Assert.Equal("Waiting for user interaction ...", UI.Status(form));
-                Assert.Contains("Telvitor", form.Text);
+                Version ver = System.Reflection.Assembly.GetEntryAssembly().GetName().Version;
+                Assert.EndsWith("(" + ver.Major + "." + ver.Minor + "." + ver.Build + ")", form.Text);
                 Assert.Equal(VDownloadButton.VDownloadButtonMode.Start, UI.Field<VDownloadButton>(form, "btnDownload").Mode);
             }
         }
@@ -38,6 +40,28 @@ namespace Telvitor.Tests
                 form.ParseFile(file);
                 Assert.Equal("No valid links found in file", UI.Status(form));
                 Assert.Equal(VDownloadButton.VDownloadButtonMode.Start, UI.Field<VDownloadButton>(form, "btnDownload").Mode);
+            }
+        }
+
+        [Fact]
+        public void SavedListOpensAgainWithItsRows()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".telvitor");
+            string[] ids;
+            using (frmMain form = UI.NewMain())
+            {
+                UI.Paste(form, "http://www.youtube.com/watch?v=tvStubVid01", 1);
+                MediaListview saved = UI.Paste(form, "http://www.facebook.com/harborcafe/videos/10150001", 2);
+                // What Save list writes: each row's link on a line of its own.
+                File.WriteAllLines(file, saved.MediaItems.Select(i => i.Link));
+                ids = saved.MediaItems.Select(i => i.ID).OrderBy(i => i).ToArray();
+            }
+            using (frmMain form = UI.NewMain())
+            {
+                MediaListview list = UI.Field<MediaListview>(form, "lvItems");
+                form.ParseFile(file);
+                Assert.True(UI.WaitFor(() => list.Items.Count == 2));
+                Assert.Equal(ids, list.MediaItems.Select(i => i.ID).OrderBy(i => i));
             }
         }
 

@@ -2,6 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Microsoft.Win32;
 using Telvitor.Converter;
 using Telvitor.Parser;
 using Telvitor.Settings;
@@ -12,6 +15,8 @@ namespace Telvitor.Tests
 {
     public class ConvertTests
     {
+        const string Video = "http://www.youtube.com/watch?v=tvStubVid01";
+
         private readonly string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
         private readonly List<FFMPEGStatusChangedEventArgs> statuses = new List<FFMPEGStatusChangedEventArgs>();
         private readonly List<int> percentages = new List<int>();
@@ -107,6 +112,69 @@ namespace Telvitor.Tests
         }
 
         [Fact]
+        public void EditedMetaInfoIsWrittenToTheFinishedFile()
+        {
+            UI.NewSavePath();
+            TelvitorSettings.SaveMetaData = true;
+            using (frmMain form = UI.NewMain())
+            {
+                YouTubeListviewItem row = (YouTubeListviewItem)UI.Paste(form, Video, 1).Items[0];
+                Assert.True(UI.WaitFor(() => row.Item.HasQualities));
+
+                // The row's menu opens the window modally; the timer fills it from inside.
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer() { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    frmMetaInfo window = Application.OpenForms.OfType<frmMetaInfo>().FirstOrDefault();
+                    if (window == null)
+                        return;
+                    timer.Stop();
+                    UI.Field<TextBox>(window, "txtTitle").Text = "Edited Song";
+                    UI.Field<NumericUpDown>(window, "nudTrack").Value = 7;
+                    UI.Field<Button>(window, "btnOK").PerformClick();
+                };
+                timer.Start();
+                row.ContextMenuStrip.Items.OfType<ToolStripMenuItem>().Single(i => i.Text == "Edit meta info").PerformClick();
+
+                row.Download();
+                Assert.True(UI.WaitFor(() => row.Downloaded && !row.Downloading && !row.Converting));
+                using (TagLib.File file = TagLib.File.Create(row.GetFilePath().Replace('\\', '/')))
+                {
+                    Assert.Equal("Edited Song", file.Tag.Title);
+                    Assert.Equal(7u, file.Tag.Track);
+                    Assert.Equal("Sample Artist", file.Tag.FirstPerformer);
+                }
+            }
+        }
+
+        [Fact]
+        public void FinishedBatchWithoutConversionIsAddedToITunesUnderTheSavedName()
+        {
+            string folder = UI.NewSavePath();
+            TelvitorSettings.ConversionFormat = (byte)ConversionType.mp3;
+            TelvitorSettings.AddToiTunes = true;
+            TelvitorSettings.iTunesNewPlaylist = false;
+            // tests/run points MONO_REGISTRY_PATH, where Mono keeps HKLM, into the test's home.
+            Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Apple Computer, Inc.\iTunes").Close();
+            string library = Path.Combine(iTunesLib.iTunesAppClass.Folder, "Library.txt");
+            try
+            {
+                using (frmMain form = UI.NewMain())
+                {
+                    YouTubeListviewItem row = (YouTubeListviewItem)UI.Paste(form, Video, 1).Items[0];
+                    Assert.True(UI.WaitFor(() => row.Item.HasQualities));
+                    UI.Field<ToolStripMenuItem>(form, "startAllToolStripMenuItem").PerformClick();
+                    Assert.True(UI.WaitFor(() => File.Exists(library) && File.ReadAllLines(library).Length > 0));
+                    Assert.Equal(new[] { folder + "\\Sample Artist - First Song.mp4" }, File.ReadAllLines(library));
+                }
+            }
+            finally
+            {
+                TelvitorSettings.AddToiTunes = false;
+            }
+        }
+
+        [Fact]
         public void ConvertedRowIsTaggedMp3AndTheOriginalIsDeleted()
         {
             TelvitorSettings.SavePath = dir;
@@ -119,7 +187,7 @@ namespace Telvitor.Tests
             TelvitorSettings.VideoQuality = VideoQuality.High;
             using (frmMain form = UI.NewMain())
             {
-                WebsiteParser parser = LinkParser.Parse("http://www.youtube.com/watch?v=tvStubVid01");
+                WebsiteParser parser = LinkParser.Parse(Video);
                 YouTubeListviewItem row = null;
                 parser.OnItemInfo += item => row = new YouTubeListviewItem((YouTubeItem)item);
                 parser.GetInfo();

@@ -33,24 +33,6 @@ namespace Telvitor.Tests
             return ((TelvitorException)ex.InnerException).ErrorCode;
         }
 
-        static string NewSavePath()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            Directory.CreateDirectory(dir);
-            TelvitorSettings.SavePath = dir;
-            TelvitorSettings.ConversionEnabled = false;
-            return dir;
-        }
-
-        static MediaListview Paste(frmMain form, string link, int rows)
-        {
-            MediaListview list = UI.Field<MediaListview>(form, "lvItems");
-            Clipboard.SetText(link);
-            form.control_KeyDown(form, new KeyEventArgs(Keys.Control | Keys.V));
-            Assert.True(UI.WaitFor(() => list.Items.Count == rows && UI.Status(form) == "Waiting for user interaction ..."));
-            return list;
-        }
-
         [Fact]
         public void VideoShowAndFavoritesLinksGetTheirParsers()
         {
@@ -104,15 +86,16 @@ namespace Telvitor.Tests
         [Fact]
         public void PastedVideoAddsARowAndStartSavesItsMp4()
         {
-            string dir = NewSavePath();
+            string dir = UI.NewSavePath();
             using (frmMain form = UI.NewMain())
             {
-                MediaListview list = Paste(form, Video, 1);
+                MediaListview list = UI.Paste(form, Video, 1);
                 MediaListviewItem row = list.MediaItems[0];
                 Assert.Equal("Latte art in slow motion", row.MetaInfo.Title);
                 Assert.Equal(320, row.MetaInfo.Cover.Width);
 
-                Paste(form, "http://www.facebook.com/harborcafe/videos/vb.410001/10150001", 1);
+                UI.Paste(form, "http://www.facebook.com/harborcafe/videos/vb.410001/10150001", 1);
+                Assert.Equal("This video is already on the download list", UI.Status(form));
 
                 UI.Field<ToolStripMenuItem>(form, "startAllToolStripMenuItem").PerformClick();
                 Assert.True(UI.WaitFor(() => row.Downloaded && !row.Downloading));
@@ -128,13 +111,13 @@ namespace Telvitor.Tests
         [Fact]
         public void FavoritesLinkAddsItsShowsByThePlaylistSettingsAndStartSavesTheirAudio()
         {
-            string dir = NewSavePath();
+            string dir = UI.NewSavePath();
             TelvitorSettings.ShowPlaylistWindow = false;
             TelvitorSettings.PlaylistStartNumber = 2;
             TelvitorSettings.PlaylistQuantity = 2;
             using (frmMain form = UI.NewMain())
             {
-                MediaListview list = Paste(form, Favorites, 2);
+                MediaListview list = UI.Paste(form, Favorites, 2);
                 Assert.Equal(new[] { "3103", "3104" }, list.MediaItems.Select(i => i.ID));
 
                 UI.Field<ToolStripMenuItem>(form, "startAllToolStripMenuItem").PerformClick();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Telvitor.Controls;
 using Telvitor.Parser;
 using Telvitor.Settings;
 using Telvitor.UI;
@@ -23,15 +22,6 @@ namespace Telvitor.Tests
             return items;
         }
 
-        static MediaListview Paste(frmMain form, string link, int items)
-        {
-            MediaListview list = UI.Field<MediaListview>(form, "lvItems");
-            Clipboard.SetText(link);
-            form.control_KeyDown(form, new KeyEventArgs(Keys.Control | Keys.V));
-            Assert.True(UI.WaitFor(() => list.Items.Count == items && UI.Field<VDownloadButton>(form, "btnDownload").Mode == VDownloadButton.VDownloadButtonMode.Start));
-            return list;
-        }
-
         [Fact]
         public void FirstPasteRefreshesTheRefusedIDAndStartGivesATaggedMp3()
         {
@@ -44,7 +34,7 @@ namespace Telvitor.Tests
             TelvitorSettings.SoundCloudClientID = "YOUR_SOUNDCLOUD_CLIENT_ID";
             using (frmMain form = UI.NewMain())
             {
-                SoundCloudListiewItem row = (SoundCloudListiewItem)Paste(form, Track, 1).Items[0];
+                SoundCloudListiewItem row = (SoundCloudListiewItem)UI.Paste(form, Track, 1).Items[0];
                 Assert.NotEqual("YOUR_SOUNDCLOUD_CLIENT_ID", TelvitorSettings.SoundCloudClientID);
                 Assert.Equal("Nightfalls", row.MetaInfo.Artist);
                 Assert.Equal(100, row.MetaInfo.Cover.Width);
@@ -72,22 +62,24 @@ namespace Telvitor.Tests
         {
             using (frmMain form = UI.NewMain())
             {
-                Paste(form, Track, 1);
+                UI.Paste(form, Track, 1);
                 Assert.Equal("Waiting for user interaction ...", UI.Status(form));
-                Paste(form, Track, 1);
+                UI.Paste(form, Track, 1);
                 Assert.Equal("This song is already on the download list", UI.Status(form));
             }
         }
 
         [Fact]
-        public void SetLinkAddsTheSliceOfThePlaylistSettings()
+        public void FirstSetLinkWithTheRefusedIDAddsTheSliceOfThePlaylistSettings()
         {
             TelvitorSettings.ShowPlaylistWindow = false;
             TelvitorSettings.PlaylistStartNumber = 2;
             TelvitorSettings.PlaylistQuantity = 2;
+            TelvitorSettings.SoundCloudClientID = "YOUR_SOUNDCLOUD_CLIENT_ID";
+            SoundCloudParser.CLIENT_ID = TelvitorSettings.SoundCloudClientID;
             using (frmMain form = UI.NewMain())
             {
-                MediaListview list = Paste(form, "https://soundcloud.com/nightfalls/sets/after-dark", 2);
+                MediaListview list = UI.Paste(form, "https://soundcloud.com/nightfalls/sets/after-dark", 2);
                 Assert.Equal(new[] { "71003", "71004" }, list.MediaItems.Select(i => i.ID));
                 Assert.Equal("Paper Moon", list.MediaItems[0].MetaInfo.Title);
             }
@@ -115,7 +107,6 @@ namespace Telvitor.Tests
             SoundCloudItem item = Read(parser).Single();
             Assert.Equal("71001", item.ID);
             Assert.Equal("Nightfalls", item.Artist);
-            Assert.Equal(5, item.Duration);
         }
 
         [Fact]

@@ -1,9 +1,12 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using Telvitor.Controls;
 using Telvitor.Settings;
 using Telvitor.UI;
+using Xunit;
 
 namespace Telvitor.Tests
 {
@@ -52,6 +55,33 @@ namespace Telvitor.Tests
             TelvitorSettings.UseSystemDefaultProxy = false;
             TelvitorSettings.ProxyAddress = "127.0.0.1";
             TelvitorSettings.ProxyPort = int.Parse(Environment.GetEnvironmentVariable("STUB_PORT") ?? "8777");
+        }
+
+        /// <summary>
+        /// A new empty save folder; downloads are kept as they come, a second one beside the first.
+        /// </summary>
+        public static string NewSavePath()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(dir);
+            TelvitorSettings.SavePath = dir;
+            TelvitorSettings.ConversionEnabled = false;
+            TelvitorSettings.DuplicateMode = DuplicateMode.KeepBoth;
+            TelvitorSettings.VideoQuality = VideoQuality.High;
+            return dir;
+        }
+
+        /// <summary>
+        /// Pastes a link with Ctrl+V and waits until its item parser is done with the list at
+        /// that many rows.
+        /// </summary>
+        public static MediaListview Paste(frmMain form, string link, int rows)
+        {
+            MediaListview list = Field<MediaListview>(form, "lvItems");
+            Clipboard.SetText(link);
+            form.control_KeyDown(form, new KeyEventArgs(Keys.Control | Keys.V));
+            Assert.True(WaitFor(() => list.Items.Count == rows && Field<VDownloadButton>(form, "btnDownload").Mode == VDownloadButton.VDownloadButtonMode.Start));
+            return list;
         }
 
         public static frmMain NewMain()

@@ -31,17 +31,6 @@ namespace Telvitor.Tests
             return items;
         }
 
-        static string NewSavePath()
-        {
-            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            Directory.CreateDirectory(dir);
-            TelvitorSettings.SavePath = dir;
-            TelvitorSettings.ConversionEnabled = false;
-            TelvitorSettings.DuplicateMode = DuplicateMode.KeepBoth;
-            TelvitorSettings.VideoQuality = VideoQuality.High;
-            return dir;
-        }
-
         static YouTubeListviewItem AddRow(frmMain form, string link)
         {
             YouTubeListviewItem row = new YouTubeListviewItem(Parse(link)[0]);
@@ -73,11 +62,11 @@ namespace Telvitor.Tests
         [Fact]
         public void VideoInfoAndQualitiesAreReadAndAnUnreadableQualityIsReported()
         {
-            YouTubeItem item = Parse("http://youtu.be/tvStubVid01").Single();
-            Assert.Equal("Sample Artist - First Song", item.Title);
+            YouTubeItem item = Parse("http://youtu.be/tvNoAddress").Single();
+            Assert.Equal("A Format Without Address", item.Title);
             Assert.Equal("Stand-in Channel", item.Author);
-            Assert.Equal("The first stand-in video.\r\nIts second line & a <tag>.", item.Description);
-            Assert.Equal("http://i.ytimg.com/vi/tvStubVid01/mqdefault.jpg", item.StandardThumbnailURL);
+            Assert.Equal("Lists itag 37 without an address.\r\nIts second line & a <tag>.", item.Description);
+            Assert.Equal("http://i.ytimg.com/vi/tvNoAddress/mqdefault.jpg", item.StandardThumbnailURL);
             Assert.False(item.IsLive);
 
             List<TelvitorException> reported = new List<TelvitorException>();
@@ -131,7 +120,7 @@ namespace Telvitor.Tests
         public void PartialDownloaderFetchesAFileInChunksAndCanBeCancelled()
         {
             UI.UseStandIn();
-            string file = Path.Combine(NewSavePath(), "whole.mp4");
+            string file = Path.Combine(UI.NewSavePath(), "whole.mp4");
             List<long> received = new List<long>();
             PartialDownloader.DownloadCompletedEventArgs done = null;
             PartialDownloader whole = new PartialDownloader(new Uri(Stream22), file);
@@ -158,7 +147,7 @@ namespace Telvitor.Tests
         [Fact]
         public void StartAllDownloadsOneAtATimeWithOneSlot()
         {
-            string dir = NewSavePath();
+            string dir = UI.NewSavePath();
             TelvitorSettings.MaximumSimultaneousDownloads = 1;
             using (frmMain form = UI.NewMain())
             {
@@ -181,14 +170,11 @@ namespace Telvitor.Tests
         [Fact]
         public void PastedVideoDownloadsTaggedAndTwiceKeepsBoth()
         {
-            string dir = NewSavePath();
+            string dir = UI.NewSavePath();
             TelvitorSettings.SaveMetaData = true;
             using (frmMain form = UI.NewMain())
             {
-                MediaListview list = UI.Field<MediaListview>(form, "lvItems");
-                Clipboard.SetText(Video);
-                form.control_KeyDown(form, new KeyEventArgs(Keys.Control | Keys.V));
-                Assert.True(UI.WaitFor(() => list.Items.Count == 1));
+                MediaListview list = UI.Paste(form, Video, 1);
                 YouTubeListviewItem row = (YouTubeListviewItem)list.Items[0];
                 Assert.True(UI.WaitFor(() => row.Item.HasQualities));
                 Assert.Equal(720, row.Item.Qualities[row.SelectedVideoQuality].Height);
@@ -211,7 +197,7 @@ namespace Telvitor.Tests
         [Fact]
         public void AdaptiveChoiceIsJoinedThenConverted()
         {
-            string dir = NewSavePath();
+            string dir = UI.NewSavePath();
             TelvitorSettings.ConversionEnabled = true;
             TelvitorSettings.ConversionFormat = (byte)Converter.ConversionType.mp3;
             TelvitorSettings.DeleteOriginal = false;
@@ -235,7 +221,7 @@ namespace Telvitor.Tests
         [Fact]
         public void CancelAllRemovesThePartialFileAndSaysSo()
         {
-            string dir = NewSavePath();
+            string dir = UI.NewSavePath();
             using (frmMain form = UI.NewMain())
             {
                 YouTubeListviewItem row = AddRow(form, Video);

@@ -14,6 +14,7 @@ namespace Telvitor.UI
     public abstract class WebsiteItemParser
     {
         protected frmMain mainForm;
+        Boolean foundDuplicate;
 
         /// <summary>
         /// The status shown for an item that is already on the list.
@@ -67,8 +68,11 @@ namespace Telvitor.UI
             }
             finally
             {
+                // A duplicate's status stays.
                 mainForm.addingLinks.Remove(parser.Link);
-                mainForm.SetStatus("Waiting for user interaction ...");
+                if (!foundDuplicate)
+                    mainForm.SetStatus("Waiting for user interaction ...");
+                foundDuplicate = false;
                 mainForm.SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
             }
         }
@@ -78,6 +82,7 @@ namespace Telvitor.UI
             if (mainForm.CheckDuplicates(item))
             {
                 mainForm.SetStatus(this.DuplicateMessage);
+                foundDuplicate = true;
                 return;
             }
 

@@ -741,21 +741,12 @@ namespace Telvitor.UI
 			// CancelAsync comes from two places. Stop and Cancel leave isRecording true, so the
 			// partial file is deleted. StopRecording clears isRecording first, so what was
 			// recorded is kept and converted. A Stop while no part was loading (CancelAsync
-			// then does nothing) is taken up when the next part arrives.
+			// then does nothing) is taken up when the next part arrives, or below when the
+			// broadcast ends first.
 			if (e.Cancelled || IsManuallyStopped)
 			{
 				if (isRecording)
-				{
-					SetError("Record cancelled");
-					Downloading = false;
-					isRecording = false;
-
-					fileStream.Close();
-
-					DeleteExisting();
-
-					RaiseDownloadCompleted();
-				}
+					CancelRecording();
 				else {
 					fileStream.Close();
 					Percentage = 100;
@@ -823,6 +814,9 @@ namespace Telvitor.UI
 					//if youtube is still online, start download next part
 					if (isOnline && isRecording)
 						WC.DownloadDataAsync(new Uri(url));
+					// A Cancel given while waiting for the next part
+					else if (isRecording && IsManuallyStopped)
+						CancelRecording();
 					//YouTube is not online anymore, so end the download
 					else
 					{
@@ -843,6 +837,19 @@ namespace Telvitor.UI
 				}
 
 			}
+		}
+
+		private void CancelRecording()
+		{
+			SetError("Record cancelled");
+			Downloading = false;
+			isRecording = false;
+
+			fileStream.Close();
+
+			DeleteExisting();
+
+			RaiseDownloadCompleted();
 		}
 
 		private void WC_DownloadProgressChanged(object sender, DownloadProgressChangedEventArgs e)

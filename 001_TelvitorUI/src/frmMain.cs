@@ -167,6 +167,7 @@ namespace Telvitor.UI
                     // Resets the status only when no line produced a parser.
                     if (noItems)
                     {
+                        SetStatus("Waiting for user interaction ...");
                         SetStatus("No valid links found in file", 5000);
                         SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
                     }
@@ -235,6 +236,7 @@ namespace Telvitor.UI
                             else
                             {
                                 TelvitorSettings.MonitorClipboard = false;
+                                SetStatus("Waiting for user interaction ...");
                                 SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
                                 return;
                             }
@@ -242,7 +244,10 @@ namespace Telvitor.UI
                         this.Parse(parser);
                     }
                     else
+                    {
+                        SetStatus("Waiting for user interaction ...");
                         SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
+                    }
                 }
                 catch (TelvitorException ex)
                 {
@@ -284,6 +289,7 @@ namespace Telvitor.UI
                 }
 
                 MessageBox.Show(this, "Sorry, this kind of Facebook downloading is not yet supported.", "Not supported", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                SetStatus("Waiting for user interaction ...");
             }
             catch { }
         }
@@ -299,6 +305,7 @@ namespace Telvitor.UI
                 }
 
                 MessageBox.Show(this, "We could not access this item, perhaps it's a private item ? Try setting it to public.", "Private item", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                SetStatus("Waiting for user interaction ...");
             }
             catch { }
         }
@@ -349,7 +356,10 @@ namespace Telvitor.UI
                 this.Parse(parser);
             }
             else
+            {
+                SetStatus("Waiting for user interaction ...");
                 SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
+            }
         }
 
         /// <summary>
@@ -391,7 +401,7 @@ namespace Telvitor.UI
         /// <summary>
         /// A parse error that is neither a private item nor a text post triggers a connectivity
         /// check before anything is reported, so failures while offline are only shown, never
-        /// reported. The button goes back to Normal at once, before that check answers.
+        /// reported. The button goes back to Start at once, before that check answers.
         /// </summary>
         private void ParseClipboard(string text)
         {
@@ -404,6 +414,7 @@ namespace Telvitor.UI
                 }
                 else
                 {
+                    SetStatus("Waiting for user interaction ...");
                     SetStatus("Your clipboard does not contain a valid URL", 5000);
                     SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Start);
                 }
@@ -708,8 +719,7 @@ namespace Telvitor.UI
 
         private void btnDownload_Click(object sender, EventArgs e)
         {
-            // Converting serves as the busy state: a click in Normal starts, a click in Converting
-            // stops, and a click in any other mode, such as Waiting, is ignored.
+            // A click in Start starts, a click in Stop stops, and a click in Busy is ignored.
             if (this.btnDownload.Mode == VDownloadButton.VDownloadButtonMode.Start)
             {
                 this.SetDownloadButtonMode(VDownloadButton.VDownloadButtonMode.Stop);

@@ -29,7 +29,6 @@ namespace Telvitor.UI
         private void InitializeComponent()
         {
             this.pbCover = new System.Windows.Forms.PictureBox();
-            this.btnCover = new System.Windows.Forms.Button();
             this.lblTitle = new System.Windows.Forms.Label();
             this.txtTitle = new System.Windows.Forms.TextBox();
             this.lblArtist = new System.Windows.Forms.Label();
@@ -68,16 +67,6 @@ namespace Telvitor.UI
             this.pbCover.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Zoom;
             this.pbCover.TabIndex = 0;
             this.pbCover.TabStop = false;
-            // 
-            // btnCover
-            // 
-            this.btnCover.Location = new System.Drawing.Point(12, 108);
-            this.btnCover.Name = "btnCover";
-            this.btnCover.Size = new System.Drawing.Size(160, 23);
-            this.btnCover.TabIndex = 1;
-            this.btnCover.Text = "Choose cover ...";
-            this.btnCover.UseVisualStyleBackColor = true;
-            this.btnCover.Click += new System.EventHandler(this.btnCover_Click);
             // 
             // lblTitle
             // 
@@ -289,7 +278,6 @@ namespace Telvitor.UI
             this.Controls.Add(this.lblArtist);
             this.Controls.Add(this.txtTitle);
             this.Controls.Add(this.lblTitle);
-            this.Controls.Add(this.btnCover);
             this.Controls.Add(this.pbCover);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "frmMetaInfo";
@@ -309,7 +297,6 @@ namespace Telvitor.UI
         #endregion
 
         private System.Windows.Forms.PictureBox pbCover;
-        private System.Windows.Forms.Button btnCover;
         private System.Windows.Forms.Label lblTitle;
         private System.Windows.Forms.TextBox txtTitle;
         private System.Windows.Forms.Label lblArtist;

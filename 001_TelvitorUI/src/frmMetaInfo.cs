@@ -32,18 +32,6 @@ namespace Telvitor.UI
             pbCover.Image = MetaInfo.Cover;
         }
 
-        private void btnCover_Click(object sender, EventArgs e)
-        {
-            using (OpenFileDialog dialog = new OpenFileDialog())
-            {
-                dialog.Filter = "Pictures|*.jpg;*.jpeg;*.png;*.bmp;*.gif|All files|*.*";
-                if (dialog.ShowDialog(this) == DialogResult.OK)
-                {
-                    pbCover.Image = new Bitmap(dialog.FileName);
-                }
-            }
-        }
-
         private void btnOK_Click(object sender, EventArgs e)
         {
             // A new object, so the item's MetaInfo stays as it was until the caller takes this one.

@@ -97,10 +97,11 @@ namespace Telvitor.UI
                     {
                         // The path is SavePath, RealFilename and the extension for the conversion
                         // format, so the converted file must already exist under that name.
-                        if (item.ConversionFormat == ConversionType.mp3 ||
-                            item.ConversionFormat == ConversionType.m4a ||
-                            item.ConversionFormat == ConversionType.ogg ||
-                            item.ConversionFormat == ConversionType.wav)
+                        if (item.Convert &&
+                            (item.ConversionFormat == ConversionType.mp3 ||
+                             item.ConversionFormat == ConversionType.m4a ||
+                             item.ConversionFormat == ConversionType.ogg ||
+                             item.ConversionFormat == ConversionType.wav))
                         {
                             // Converted sound file
                             if (TelvitorSettings.iTunesNewPlaylist)
@@ -131,7 +132,7 @@ namespace Telvitor.UI
                             // Video
                             YouTubeListviewItem youtubeitem = (YouTubeListviewItem)item;
                             // A YouTube item counts as video when it is unconverted and its chosen
-                            // quality is a video container, or when it is converted to mp4. Other
+                            // quality is an MP4, or when it is converted to mp4. Other
                             // conversions were handled by the first branch.
                             if (!youtubeitem.Convert && youtubeitem.Item.Qualities[youtubeitem.SelectedVideoQuality].Container == Parser.DownloadType.MP4 ||
                                 youtubeitem.ConversionFormat == ConversionType.mp4)

@@ -10,10 +10,6 @@ namespace Telvitor.Parser
 		public string Title { get; set; }
 		public string Artist { get; set; }
 		public string ArtworkURL { get; set; }
-		/// <summary>
-		/// In seconds.
-		/// </summary>
-		public int Duration { get; set; }
 		public string Description { get; set; }
 		/// <summary>
 		/// The mp3 stream, with the client id the track was read with.
@@ -27,7 +23,6 @@ namespace Telvitor.Parser
 			Title = (string)track["title"];
 			Artist = (string)track["user"]["username"];
 			ArtworkURL = (string)track["artwork_url"];
-			Duration = (int)track["duration"] / 1000;
 			Description = (string)track["description"];
 			StreamURL = (string)track["stream_url"] + "?client_id=" + clientID;
 		}

@@ -25,7 +25,7 @@ namespace Telvitor.Parser
 
 		/// <summary>
 		/// Starts as the stored client id, so lists, whose size is read before the item parser
-		/// sets it, are read with it as well.
+		/// sets it, are read with it as well; SetPlaylistCount refreshes it when it is refused.
 		/// </summary>
 		public static string CLIENT_ID = TelvitorSettings.SoundCloudClientID;
 
@@ -112,9 +112,25 @@ namespace Telvitor.Parser
 			return false;
 		}
 
+		/// <summary>
+		/// Runs before the item parser loads the stored id, so a refused id is refreshed here as
+		/// the item parser does, and the list resolved once more.
+		/// </summary>
 		public override void SetPlaylistCount()
 		{
-			int count = (int)Resolve()["track_count"];
+			JToken resolved;
+			try
+			{
+				resolved = Resolve();
+			}
+			catch (TelvitorException ex)
+			{
+				if (ex.ErrorCode != TelvitorExceptionCode.NoSCClientID || !(UpdateClientID() || UpdateClientIDV2()))
+					throw;
+				resolved = Resolve();
+			}
+
+			int count = (int)resolved["track_count"];
 			PlaylistInfo = new PlaylistInfo() { TotalEntries = count, StartIndex = 1, TotalToRetrieve = count };
 		}
 
