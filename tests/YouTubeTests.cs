@@ -124,7 +124,8 @@ namespace Telvitor.Tests
             List<long> received = new List<long>();
             PartialDownloader.DownloadCompletedEventArgs done = null;
             PartialDownloader whole = new PartialDownloader(new Uri(Stream22), file);
-            whole.DownloadProgressChanged += (s, e) => received.Add(e.TotalBytesToReceive);
+            // Without a UI thread's context the progress events come on several pool threads.
+            whole.DownloadProgressChanged += (s, e) => { lock (received) received.Add(e.TotalBytesToReceive); };
             whole.DownloadCompleted += (s, e) => done = e;
             whole.DownloadAsync();
             Assert.True(UI.WaitFor(() => done != null));
