@@ -137,9 +137,11 @@ namespace Telvitor.Tests
             // by IsManuallyStopped).
             done = null;
             PartialDownloader cancelled = new PartialDownloader(new Uri(Stream22), file + "2");
+            // Cancelled at its first progress event, mid-transfer: polling for that event lets the
+            // first 5 MB chunk end first, and a cancel between two chunks aborts no request.
+            cancelled.DownloadProgressChanged += (s, e) => cancelled.CancelAsync();
             cancelled.DownloadCompleted += (s, e) => done = e;
             cancelled.DownloadAsync();
-            cancelled.CancelAsync();
             Assert.True(UI.WaitFor(() => done != null));
             Assert.True(done.Cancelled || done.Error != null);
             Assert.True(!File.Exists(file + "2") || new FileInfo(file + "2").Length < received.Last());
