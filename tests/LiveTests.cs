@@ -36,12 +36,8 @@ namespace Telvitor.Tests
         /// </summary>
         static YouTubeStreamListviewItem AddRow(frmMain form, string link, out string dir)
         {
-            dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
-            Directory.CreateDirectory(dir);
-            TelvitorSettings.SavePath = dir;
-            TelvitorSettings.ConversionEnabled = false;
+            dir = UI.NewSavePath();
             TelvitorSettings.SaveMetaData = false;
-            TelvitorSettings.DuplicateMode = DuplicateMode.KeepBoth;
             TelvitorSettings.VideoQuality = VideoQuality.Mobile;
 
             YouTubeStreamListviewItem row = new YouTubeStreamListviewItem(Parse(link));
