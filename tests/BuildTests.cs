@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Telvitor.Controls;
@@ -129,7 +130,7 @@ namespace Telvitor.Tests
         }
 
         [Fact]
-        public void KeysMoveAndExtendTheSelection()
+        public void KeysAndClicksMoveAndExtendTheSelection()
         {
             using (Form form = new Form())
             {
@@ -156,7 +157,36 @@ namespace Telvitor.Tests
                 Assert.Equal(new[] { items[0] }, list.SelectedItems);
                 list.DoKeyDown(new KeyEventArgs(Keys.Up));
                 Assert.Equal(new[] { items[0] }, list.SelectedItems);
+
+                // Clicks on a plain VListview's items, added together: Shift from no selection
+                // sets the anchor, Ctrl in single selection replaces the selection.
+                VListview plain = new VListview() { Selectable = true, MultiSelect = true, Dock = DockStyle.Fill };
+                form.Controls.Add(plain);
+                VListviewItem[] rows = { new VListviewItem(), new VListviewItem(), new VListviewItem() };
+                plain.Items.AddRange(rows);
+                Click(plain, rows[1], Keys.ShiftKey);
+                Click(plain, rows[2], Keys.ShiftKey);
+                Assert.Equal(new[] { rows[1], rows[2] }, plain.SelectedItems);
+                Click(plain, rows[0], Keys.None);
+                Assert.Equal(new[] { rows[0] }, plain.SelectedItems);
+                plain.MultiSelect = false;
+                Click(plain, rows[2], Keys.ControlKey);
+                Assert.Equal(new[] { rows[2] }, plain.SelectedItems);
+
+                // RemoveAt removes one item when an insert has put the order of controls out of step.
+                VListviewItem inserted = new VListviewItem();
+                plain.Items.Insert(1, inserted);
+                plain.Items.RemoveAt(0);
+                Assert.Equal(3, plain.Items.Count);
+                Assert.Equal(new[] { inserted, rows[1], rows[2] }, new[] { plain.Items[0], plain.Items[1], plain.Items[2] });
             }
+        }
+
+        static void Click(VListview list, VListviewItem item, Keys held)
+        {
+            list.DoKeyDown(new KeyEventArgs(held));
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, new object[] { EventArgs.Empty });
+            list.DoKeyUp(new KeyEventArgs(held));
         }
 
         [Fact]
@@ -181,6 +211,13 @@ namespace Telvitor.Tests
             bool stats = TelvitorSettings.ShowDownloadStats;
             TelvitorSettings.ShowDownloadStats = !stats;
             Assert.Equal(!stats, TelvitorSettings.ShowDownloadStats);
+
+            // A first read of MonitorClipboard stores its own default and no other value.
+            key.SetValue("ShowDownloadStats", "1");
+            key.DeleteValue("MonitorClipboard", false);
+            Assert.False(TelvitorSettings.MonitorClipboard);
+            Assert.Equal("0", key.GetValue("MonitorClipboard"));
+            Assert.Equal("1", key.GetValue("ShowDownloadStats"));
 
             UI.UseStandIn();
         }

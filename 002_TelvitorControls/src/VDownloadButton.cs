@@ -92,6 +92,11 @@ namespace Telvitor.Controls
         {
             Invalidate();
         }
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing) ImageAnimator.StopAnimate(animatedLoader, OnFrameChanged);
+            base.Dispose(disposing);
+        }
         /// <summary>
         /// The fill covers only the clip rectangle, and the hover shade is a slightly darker
         /// version of each mode colour.
@@ -102,13 +107,13 @@ namespace Telvitor.Controls
             switch (Mode)
             {
                 case VDownloadButtonMode.Start:
-                    pevent.Graphics.FillRectangle(new SolidBrush((IsHot) ? Color.FromArgb(0, 160, 0) : Color.FromArgb(0, 180, 0)), pevent.ClipRectangle);
+                    using (SolidBrush brush = new SolidBrush((IsHot) ? Color.FromArgb(0, 160, 0) : Color.FromArgb(0, 180, 0))) pevent.Graphics.FillRectangle(brush, pevent.ClipRectangle);
                     break;
                 case VDownloadButtonMode.Stop:
-                    pevent.Graphics.FillRectangle(new SolidBrush((IsHot) ? Color.FromArgb(200, 0, 0) : Color.FromArgb(220, 0, 0)), pevent.ClipRectangle);
+                    using (SolidBrush brush = new SolidBrush((IsHot) ? Color.FromArgb(200, 0, 0) : Color.FromArgb(220, 0, 0))) pevent.Graphics.FillRectangle(brush, pevent.ClipRectangle);
                     break;
                 case VDownloadButtonMode.Busy:
-                    pevent.Graphics.FillRectangle(new SolidBrush((IsHot) ? Color.FromArgb(245, 90, 0) : Color.FromArgb(255, 100, 0)), pevent.ClipRectangle);
+                    using (SolidBrush brush = new SolidBrush((IsHot) ? Color.FromArgb(245, 90, 0) : Color.FromArgb(255, 100, 0))) pevent.Graphics.FillRectangle(brush, pevent.ClipRectangle);
                     break;
                 default: break;
             }

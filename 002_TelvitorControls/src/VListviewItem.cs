@@ -75,10 +75,9 @@ namespace Telvitor.Controls
             get
             {
                 // Owner is found only when the item sits directly in a VListviewItemContainer
-                // whose parent's base type is exactly VListview, which means a subclass of
-                // VListview. With no such parent the item draws and tracks hover, but clicks and
-                // selection scrolling do nothing.
-                if (Parent != null && Parent.GetType().Equals(typeof(VListview.VListviewItemContainer)) && Parent.Parent != null && Parent.Parent.GetType().BaseType.Equals(typeof(VListview)))
+                // whose parent is a VListview or a subclass of it. With no such parent the item
+                // draws and tracks hover, but clicks and selection scrolling do nothing.
+                if (Parent != null && Parent.GetType().Equals(typeof(VListview.VListviewItemContainer)) && Parent.Parent is VListview)
                 {
                     return (VListview)Parent.Parent;
                 }
@@ -116,7 +115,7 @@ namespace Telvitor.Controls
                     e.Graphics.DrawImage(TelvitorResources.Item_Hover, new Rectangle(2, 2, Width - 4, Height - 4 - ((DrawSeperator) ? 1 : 0)));
                 }
             }
-            if(DrawSeperator && !IsLast) e.Graphics.DrawLine(new Pen(Color.FromArgb(180, 180, 180)), new Point(0, Height - 1), new Point(Width - 1, Height - 1));
+            if(DrawSeperator && !IsLast) using (Pen pen = new Pen(Color.FromArgb(180, 180, 180))) e.Graphics.DrawLine(pen, new Point(0, Height - 1), new Point(Width - 1, Height - 1));
         }
 
         protected override void OnClick(EventArgs e)
@@ -208,7 +207,7 @@ namespace Telvitor.Controls
                 // adding it first would make the shift loop move it too.
                 owner.InsertItem(index, item);
                 this.Controls.Add(item);
-                owner.EnsureVisisble(item);
+                if (owner.EnsureLastVisible) owner.EnsureVisisble(item);
                 owner.Invalidate();
                 owner.Update();
                 owner.repaintItems();
@@ -217,13 +216,9 @@ namespace Telvitor.Controls
             {
                 Insert(Count, item);
             }
-            /// <summary>
-            /// Adds the controls without setting Index, location, width or container height, unlike
-            /// Add.
-            /// </summary>
             public void AddRange(VListviewItem[] items)
             {
-                foreach (VListviewItem item in items) Controls.Add(item);
+                foreach (VListviewItem item in items) Add(item);
             }
             public void Clear()
             {
@@ -272,7 +267,11 @@ namespace Telvitor.Controls
                 for (int i = 0; i < Count; i++)
                 {
                     VListviewItem item = (VListviewItem)Controls[i];
-                    if (item.Index == index) Remove(item);
+                    if (item.Index == index)
+                    {
+                        Remove(item);
+                        return;
+                    }
                 }
             }
             /// <summary>
@@ -459,6 +458,7 @@ namespace Telvitor.Controls
                 scrollBar.LargeChange = LargeChange;
                 scrollBar.SmallChange = SmallChange;
                 scrollBar.Maximum = height + LargeChange-1;
+                if (scrollBar.Value > height) scrollBar.Value = height;
                 itemContainer.Location = new Point(0, -scrollBar.Value);
             }
             else
@@ -803,13 +803,14 @@ namespace Telvitor.Controls
                             }
                             else
                             {
+                                firstSelectedIndex = item.Index;
                                 item.Selected = true;
                             }
                         }
                     }
                     else
                     {
-                        if (SelectedItems.Count > 1)
+                        if (SelectedItems.Count > 0)
                         {
                             DeselectAll();
                         }
