@@ -133,18 +133,19 @@ namespace Telvitor.Tests
             Assert.True(received.Last() > 5242880);
             Assert.Equal(received.Last(), new FileInfo(file).Length);
 
-            // An aborted request may end as an error rather than as cancelled (list items tell
-            // by IsManuallyStopped).
-            done = null;
-            PartialDownloader cancelled = new PartialDownloader(new Uri(Stream22), file + "2");
-            // Cancelled at its first progress event, mid-transfer: polling for that event lets the
-            // first 5 MB chunk end first, and a cancel between two chunks aborts no request.
-            cancelled.DownloadProgressChanged += (s, e) => cancelled.CancelAsync();
-            cancelled.DownloadCompleted += (s, e) => done = e;
-            cancelled.DownloadAsync();
-            Assert.True(UI.WaitFor(() => done != null));
-            Assert.True(done.Cancelled || done.Error != null);
-            Assert.True(!File.Exists(file + "2") || new FileInfo(file + "2").Length < received.Last());
+            // Cancelled from its progress events (polling for them lets the chunk end first):
+            // mid-transfer at the first one, and between two 1 MB chunks at the first chunk's end.
+            foreach (long at in new long[] { 1, 1048576 })
+            {
+                done = null;
+                PartialDownloader cancelled = new PartialDownloader(new Uri(Stream22), file + at, 0, 1048576);
+                cancelled.DownloadProgressChanged += (s, e) => { if (e.BytesReceived >= at) cancelled.CancelAsync(); };
+                cancelled.DownloadCompleted += (s, e) => done = e;
+                cancelled.DownloadAsync();
+                Assert.True(UI.WaitFor(() => done != null));
+                Assert.True(done.Cancelled);
+                Assert.True(new FileInfo(file + at).Length < received.Last());
+            }
         }
 
         [Fact]

@@ -111,12 +111,12 @@ namespace Telvitor.Http
         //Cancel downloading
         public void CancelAsync()
         {
-            // Aborting the request makes a pending EndGetResponse throw, so completion is still
-            // reported, through the error path, with Cancelled set only if the flag is already
-            // true by then.
+            // The flag is set before the abort: aborting makes a pending EndGetResponse or read
+            // throw, and that error path reports completion with the flag as it is by then. A
+            // cancel between two chunks ends the download at the next one.
+            cancelled = true;
             if (request != null)
                 request.Abort();
-            cancelled = true;
         }
 
         // Async downloading
@@ -178,7 +178,7 @@ namespace Telvitor.Http
         {
             // Reaching or passing the file size ends the download. For example, 12MB with 5MB
             // chunks ends after offsets 0, 5MB and 10MB, when the offset reaches 15MB.
-            if (byteOffset >= this.fileSize)
+            if (byteOffset >= this.fileSize || cancelled)
             {
                 if (fileStream != null)
                 {
@@ -218,6 +218,8 @@ namespace Telvitor.Http
                     }
                     else
                     {
+                        responseStream.Close();
+                        webResponse.Close();
                         request = HttpProvider.GetRequest(uri.ToString());
                         request.KeepAlive = true;
                         request.Method = "GET";
