@@ -89,6 +89,15 @@ namespace Telvitor.Tests
             string folder = Path.Combine(Path.GetDirectoryName(typeof(SiteTests).Assembly.Location), "..", "..", "..", "..", "stubs", "data", "reports");
             Assert.True(UI.WaitFor(() => Directory.Exists(folder) && Directory.GetFiles(folder).Select(File.ReadAllText)
                 .Any(r => r.Contains("message: " + message) && r.Contains("version: " + v.Major + "." + v.Minor + "." + v.Build))));
+
+            // A report that the site refuses (answer "I": here, one without a message) is logged.
+            Func<int> failures = () => !Directory.Exists(Reporter.LogPath) ? 0 : Directory.GetFiles(Reporter.LogPath)
+                .Sum(f => File.ReadAllText(f).Split(new[] { "Reporting error failed" }, StringSplitOptions.None).Length - 1);
+            int before = failures();
+            thread = new Thread(() => Reporter.Report("", "no message"));
+            thread.Start();
+            thread.Join();
+            Assert.True(UI.WaitFor(() => failures() > before));
         }
 
         [Fact]

@@ -178,7 +178,7 @@ namespace Telvitor.Logger
 			{
 				byte[] results = e.Result;
 				//Received Bytes = I
-				if( results.Equals( new byte[]{ 0x49 } ) )
+				if( results.Length == 1 && results[ 0 ] == 0x49 )
 				{
 					Log( "Reporting error failed" );
 				}

@@ -38,9 +38,9 @@ def handle(req):
 
 
 def report(req):
-    """Stores the posted message, version and report; answers "I" (invalid) when one is missing,
-    which Reporter.WC_UploadValuesCompleted takes for a failed report."""
-    if not all(k in req.form for k in ('message', 'report', 'version')):
+    """Stores the posted message, version and report; answers "I" (invalid) when one is missing
+    or empty, which Reporter.WC_UploadValuesCompleted takes for a failed report."""
+    if not all(req.form.get(k) for k in ('message', 'report', 'version')):
         req.send(200, 'I')
         return
     os.makedirs(REPORTS, exist_ok=True)
