@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using Telvitor.Parser;
@@ -110,11 +111,69 @@ namespace Telvitor.Tests
                 Assert.True(UI.WaitFor(() => completed, 30000));
                 Assert.False(row.IsError, row.Error);
                 Assert.Equal(new[] { "Newsroom - Short Bulletin Live.mp4" }, Directory.GetFiles(dir).Select(Path.GetFileName));
+                Assert.True(File.Exists(row.GetFilePath()));
                 using (TagLib.File file = TagLib.File.Create(Path.Combine(dir, "Newsroom - Short Bulletin Live.mp4")))
                 {
                     Assert.Equal(240, file.Properties.VideoHeight);
                     Assert.InRange(file.Properties.Duration.TotalSeconds, 9, 11);
                 }
+
+                // Recorded again: the ended broadcast's listed parts, in a second .mp4 beside the first.
+                completed = false;
+                row.Download();
+                Assert.True(UI.WaitFor(() => completed, 30000));
+                Assert.False(row.IsError, row.Error);
+                Assert.Equal(new[] { "Newsroom - Short Bulletin Live.mp4", "Newsroom - Short Bulletin Live_1.mp4" }, Directory.GetFiles(dir).Select(Path.GetFileName).OrderBy(n => n));
+            }
+        }
+
+        /// <summary>
+        /// DuplicateMode Overwrite: a recording starts the file of its name afresh.
+        /// </summary>
+        [Fact]
+        public void OverwritingRecordingReplacesTheEarlierFile()
+        {
+            using (frmMain form = UI.NewMain())
+            {
+                string dir;
+                YouTubeStreamListviewItem row = AddRow(form, Live, out dir);
+                TelvitorSettings.DuplicateMode = DuplicateMode.Overwrite;
+                string ts = Path.Combine(dir, "Newsroom - Morning Show Live.ts");
+                // An earlier recording, longer than this whole broadcast.
+                File.WriteAllBytes(ts, new byte[8 << 20]);
+                row.Download();
+
+                Assert.True(UI.WaitFor(() => new FileInfo(ts).Length > 0 && new FileInfo(ts).Length < 8 << 20));
+                row.Stop();
+                Assert.True(UI.WaitFor(() => row.IsError, 10000));
+            }
+        }
+
+        /// <summary>
+        /// A full disk (the file's name leads to /dev/full, DuplicateMode Overwrite) ends the
+        /// recording as an error: a part that cannot be written, or a conversion that cannot write
+        /// the .mp4.
+        /// </summary>
+        [Theory]
+        [InlineData(Live, "Newsroom - Morning Show Live.ts")]
+        [InlineData(Short, "Newsroom - Short Bulletin Live.mp4")]
+        public void AFullDiskEndsTheRecording(string link, string full)
+        {
+            using (frmMain form = UI.NewMain())
+            {
+                string dir;
+                YouTubeStreamListviewItem row = AddRow(form, link, out dir);
+                TelvitorSettings.DuplicateMode = DuplicateMode.Overwrite;
+                Process.Start("ln", "-s /dev/full \"" + Path.Combine(dir, full) + "\"").WaitForExit();
+                int completions = 0;
+                row.DownloadCompleted += r => completions++;
+                row.Download();
+
+                Assert.True(UI.WaitFor(() => row.IsError && completions > 0, 30000));
+                decimal received = UI.Field<decimal>(row, "bytesReceived");
+                UI.Pump(5000);
+                Assert.Equal(received, UI.Field<decimal>(row, "bytesReceived"));
+                Assert.False(row.Downloading || row.Converting);
             }
         }
 

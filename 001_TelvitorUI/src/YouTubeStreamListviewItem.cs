@@ -281,8 +281,8 @@ namespace Telvitor.UI
 			{
 				frmMain parent = (frmMain)this.Owner.Parent;
 
-				// The handler is added on every Start click. Repeated clicks subscribe the main
-				// form more than once.
+				// Removed first, so that repeated Start clicks subscribe the main form once.
+				DownloadCompleted -= parent.item_DownloadCompletedSingle;
 				DownloadCompleted += parent.item_DownloadCompletedSingle;
 				Download();
 			}
@@ -425,6 +425,7 @@ namespace Telvitor.UI
 					new RectangleF(Width - 9 - 3 - error_size.Width, Height - 9 - 3 - error_size.Height,
 								error_size.Width, error_size.Height),
 					format);
+				error_font.Dispose();
 			}
 			else 
 			{
@@ -447,6 +448,7 @@ namespace Telvitor.UI
 							new RectangleF(Width - 9 - 3 - converting_size.Width, Height - 9 - 3 - converting_size.Height,
 								converting_size.Width, converting_size.Height),
 							format);
+						converting_font.Dispose();
 					}
 				}
 				else if (Downloaded && !Downloading && !Converting)
@@ -461,6 +463,7 @@ namespace Telvitor.UI
 						new RectangleF(Width - 9 - 3 - downloaded_size.Width, Height - 9 - 3 - downloaded_size.Height,
 							downloaded_size.Width, downloaded_size.Height),
 						format);
+					downloaded_font.Dispose();
 				}
 			}
 			#endregion Draw texts
@@ -475,6 +478,7 @@ namespace Telvitor.UI
 				RectangleF r = new Rectangle(9, 9, 144, 81);
 				e.Graphics.FillRectangle(hover_brush, r);
 				e.Graphics.DrawString(text, font, title_brush, r, centered_format);
+				font.Dispose();
 			}
 			#endregion
 			#region Percentage
@@ -514,6 +518,8 @@ namespace Telvitor.UI
 					e.Graphics.DrawString(Percentage + "%", font, title_brush, new Rectangle(15, 9, 144, 81), percentage_format);
 
 					p.Dispose();
+					font.Dispose();
+					percentage_format.Dispose();
 					whitecircle.Dispose();
 					greycircle.Dispose();
 				}
@@ -594,6 +600,11 @@ namespace Telvitor.UI
 			base.OnPaint(e);
 
 			// clean up
+			brush.Dispose();
+			format.Dispose();
+			centered_format.Dispose();
+			title_font.Dispose();
+			artist_font.Dispose();
 			error_brush.Dispose();
 			title_brush.Dispose();
 			artist_brush.Dispose();
@@ -608,10 +619,9 @@ namespace Telvitor.UI
 		protected override void OnMouseMove(MouseEventArgs e)
 		{
 			base.OnMouseMove(e);
-			// The hit area is tested against 9..144 and 9..81. This is smaller than the drawn
-			// overlay, which runs 9..153 and 9..90.
-			if (e.X >= 9 && e.X <= 144
-				&& e.Y >= 9 && e.Y <= 81)
+			// The hit area is the drawn overlay, 9..153 and 9..90.
+			if (e.X >= 9 && e.X <= 153
+				&& e.Y >= 9 && e.Y <= 90)
 			{
 				if (!drawMetaInfo)
 				{
@@ -653,8 +663,8 @@ namespace Telvitor.UI
 
 			// Meta info is editable only while idle, matching the menu item.
 			if (!Downloading && !Converting
-				&& e.X >= 9 && e.X <= 144
-				&& e.Y >= 9 && e.Y <= 81)
+				&& e.X >= 9 && e.X <= 153
+				&& e.Y >= 9 && e.Y <= 90)
 			{
 				frmMetaInfo frmMetaInfo = new frmMetaInfo();
 				if (frmMetaInfo.ShowDialog(this, this.MetaInfo) == DialogResult.OK)
@@ -676,8 +686,8 @@ namespace Telvitor.UI
 			// recording starts.
 			if (Item.HasQualities && !IsError && !Downloading)
 			{
-				// Downloading is set before the Cancel return below. A skipped duplicate therefore
-				// leaves Downloading true alongside the error.
+				// Downloading is set before the Cancel return below, so SetError there clears it
+				// again and raises completion for a skipped duplicate.
 				Downloading = true;
 				WC = HttpProvider.GetClient();
 				WC.DownloadProgressChanged += new DownloadProgressChangedEventHandler(WC_DownloadProgressChanged);
@@ -716,9 +726,12 @@ namespace Telvitor.UI
 				isRecording = true;
 				bytesReceived = 0;
 				previousBytesReceived = 0;
-				// Append mode adds data to any file already at this path. The duplicate check
+				// Create mode replaces any file already at this path. The duplicate check
 				// above decides whether that path can exist.
-				fileStream = new FileStream(TelvitorSettings.SavePath + "\\" + saveas + "." + DownloadTypes.ToString(Item.Qualities[SelectedQuality].Container), FileMode.Append, FileAccess.Write);
+				fileStream = new FileStream(TelvitorSettings.SavePath + "\\" + saveas + "." + DownloadTypes.ToString(Item.Qualities[SelectedQuality].Container), FileMode.Create, FileAccess.Write);
+				// Each recording starts at the parts the playlist lists now. A handler that recorded
+				// before has no new part once the broadcast has ended.
+				streamHandler = new YouTubeStreamHandler(Item.Qualities[SelectedQuality]);
 
 				Thread t = new Thread(StartDownload);
 				t.IsBackground = true;
@@ -770,16 +783,17 @@ namespace Telvitor.UI
 				{
 					try
 					{
-						// A failed write cancels the client. The cancelled branch then runs later
-						// with isRecording still true, so the partial file gets deleted there.
+						// A failed write ends the recording as a cancel does, so the partial file
+						// gets deleted, and shows the write error.
 						fileStream.Write(e.Result, 0, e.Result.Length);
 					}
 					catch (Exception ex)
 					{
 						Reporter.Log(ex);
 						Reporter.Report(ex);
+						CancelRecording();
 						SetError("Error while recording: " + ex.Message);
-						WC.CancelAsync();
+						return;
 					}
 
 					// Each part is a separate request, and its progress events restart from zero.
@@ -974,7 +988,7 @@ namespace Telvitor.UI
 				if (Convert)
 					return TelvitorSettings.SavePath + "\\" + RealFilename + "." + ConversionTypes.ToString(ConversionFormat);
 				else
-					return TelvitorSettings.SavePath + "\\" + RealFilename + "." + DownloadTypes.ToString(Item.Qualities[SelectedQuality].Container);
+					return TelvitorSettings.SavePath + "\\" + RealFilename + ".mp4";
 			}
 
 			return string.Empty;
@@ -1037,7 +1051,11 @@ namespace Telvitor.UI
 				}
 			}
 			else 
+			{
+				Converting = false;
 				SetError(e.Message);
+				RaiseDownloadCompleted();
+			}
 		}
 
 		#endregion Download
