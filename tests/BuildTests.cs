@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 using Telvitor.Controls;
@@ -62,6 +63,56 @@ namespace Telvitor.Tests
                 form.ParseFile(file);
                 Assert.True(UI.WaitFor(() => list.Items.Count == 2));
                 Assert.Equal(ids, list.MediaItems.Select(i => i.ID).OrderBy(i => i));
+            }
+        }
+
+        [Fact]
+        public void ListFileWithALinkTwiceAddsItsRowOnce()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".telvitor");
+            File.WriteAllLines(file, new[] { "http://www.youtube.com/watch?v=tvStubVid01", "http://www.youtube.com/watch?v=tvStubVid01" });
+            using (frmMain form = UI.NewMain())
+            {
+                MediaListview list = UI.Field<MediaListview>(form, "lvItems");
+                form.ParseFile(file);
+                Assert.True(UI.WaitFor(() => list.Items.Count > 0));
+                UI.Pump(2000);
+                Assert.Equal(1, list.Items.Count);
+            }
+        }
+
+        [Fact]
+        public void SaveListAnsweredNoLeavesOutTheDownloadedRows()
+        {
+            string file = Path.Combine(UI.NewSavePath(), "list.telvitor");
+            using (frmMain form = UI.NewMain())
+            {
+                UI.Paste(form, "http://www.youtube.com/watch?v=tvStubVid01", 1);
+                MediaListview list = UI.Paste(form, "http://www.facebook.com/harborcafe/videos/10150001", 2);
+                MediaListviewItem done = list.MediaItems.Single(i => i is YouTubeListviewItem);
+                done.Download();
+                Assert.True(UI.WaitFor(() => done.Downloaded && !done.Downloading));
+
+                // The question is answered No and the save window given the file, from inside.
+                System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer() { Interval = 100 };
+                timer.Tick += delegate
+                {
+                    Form shown = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is frmMain) && f.Visible);
+                    if (shown != null && shown.Text == "Save downloaded ?")
+                        shown.DialogResult = DialogResult.No;
+                    else if (shown != null)
+                    {
+                        // Mono's save window: the name is typed into its box and Save clicked.
+                        FileDialog dialog = UI.Field<FileDialog>(shown, "owner");
+                        Func<string, Control> control = name => (Control)typeof(FileDialog).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+                        control("fileNameComboBox").Text = file;
+                        ((Button)control("openSaveButton")).PerformClick();
+                    }
+                };
+                timer.Start();
+                UI.Field<ToolStripMenuItem>(form, "saveListToolStripMenuItem").PerformClick();
+                timer.Stop();
+                Assert.Equal(new[] { "http://www.facebook.com/harborcafe/videos/10150001" }, File.ReadAllLines(file));
             }
         }
 

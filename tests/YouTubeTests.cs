@@ -171,6 +171,21 @@ namespace Telvitor.Tests
         }
 
         [Fact]
+        public void StartSelectedStartsOnlyTheSelectedQueuedRow()
+        {
+            UI.NewSavePath();
+            using (frmMain form = UI.NewMain())
+            {
+                YouTubeListviewItem first = AddRow(form, "http://www.youtube.com/watch?v=tvListVid01");
+                YouTubeListviewItem second = AddRow(form, "http://www.youtube.com/watch?v=tvListVid02");
+                second.Selected = true;
+                UI.Field<ToolStripMenuItem>(form, "startSelectedToolStripMenuItem").PerformClick();
+                Assert.True(UI.WaitFor(() => second.Downloaded && !second.Downloading));
+                Assert.False(first.Downloaded || first.Downloading);
+            }
+        }
+
+        [Fact]
         public void PastedVideoDownloadsTaggedAndTwiceKeepsBoth()
         {
             string dir = UI.NewSavePath();

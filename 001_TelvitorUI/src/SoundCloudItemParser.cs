@@ -147,7 +147,8 @@ namespace Telvitor.UI
                 // This runs on every exit path, including the early return when no playlist info
                 // comes back and every caught error. It frees the link so it can be added again
                 // and puts the form back into its idle state; a duplicate's status stays.
-                mainForm.addingLinks.Remove(scParser.Link);
+                lock (mainForm.addingLinks)
+                    mainForm.addingLinks.Remove(scParser.Link);
                 if (!foundDuplicate)
                     mainForm.SetStatus("Waiting for user interaction ...");
                 foundDuplicate = false;

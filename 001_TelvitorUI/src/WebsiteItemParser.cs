@@ -69,7 +69,8 @@ namespace Telvitor.UI
             finally
             {
                 // A duplicate's status stays.
-                mainForm.addingLinks.Remove(parser.Link);
+                lock (mainForm.addingLinks)
+                    mainForm.addingLinks.Remove(parser.Link);
                 if (!foundDuplicate)
                     mainForm.SetStatus("Waiting for user interaction ...");
                 foundDuplicate = false;

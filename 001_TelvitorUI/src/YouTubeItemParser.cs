@@ -89,7 +89,8 @@ namespace Telvitor.UI
 				// Runs on every exit path, including the early return when playlist info is null,
 				// so the link is always released from addingLinks and the button reset. The error
 				// callback above may set its own status after this one; a duplicate's status stays.
-				mainForm.addingLinks.Remove(ytbParser.Link);
+				lock (mainForm.addingLinks)
+					mainForm.addingLinks.Remove(ytbParser.Link);
 				if (!foundDuplicate)
 					mainForm.SetStatus("Waiting for user interaction ...");
 				foundDuplicate = false;

@@ -464,26 +464,29 @@ namespace Telvitor.UI
         {
             MediaType type = parser.MediaType;
 
-            if (!addingLinks.Contains(parser.Link))
+            lock (this.addingLinks)
             {
-                SetStatus("Adding item(s) to queue ...");
-                addingLinks.Add(parser.Link);
+                if (!addingLinks.Contains(parser.Link))
+                {
+                    SetStatus("Adding item(s) to queue ...");
+                    addingLinks.Add(parser.Link);
 
-                if (type == MediaType.YouTube)
-                {
-                    this.ytbItemParser.Add(this, (YouTubeParser)parser);
-                }
-                else if (type == MediaType.SoundCloud)
-                {
-                    this.scItemParser.Add(this, (SoundCloudParser)parser);
-                }
-                else if (type == MediaType.Facebook)
-                {
-                    this.fbItemParser.Add(this, (FacebookParser)parser);
-                }
-                else if (type == MediaType.Mixcloud)
-                {
-                    this.mcItemParser.Add(this, (MixcloudParser)parser);
+                    if (type == MediaType.YouTube)
+                    {
+                        this.ytbItemParser.Add(this, (YouTubeParser)parser);
+                    }
+                    else if (type == MediaType.SoundCloud)
+                    {
+                        this.scItemParser.Add(this, (SoundCloudParser)parser);
+                    }
+                    else if (type == MediaType.Facebook)
+                    {
+                        this.fbItemParser.Add(this, (FacebookParser)parser);
+                    }
+                    else if (type == MediaType.Mixcloud)
+                    {
+                        this.mcItemParser.Add(this, (MixcloudParser)parser);
+                    }
                 }
             }
         }
@@ -953,9 +956,10 @@ namespace Telvitor.UI
         {
             using (SaveFileDialog saveFile = new SaveFileDialog() { Filter = "Telvitor file (*.telvitor)|*.telvitor", DefaultExt = "telvitor", Title = "Choose a save location", FileName = "Telvitor downloads @ " + DateTime.Now.ToLongDateString() ?? "" })
             {
+                bool saveAll = true;
                 if ((this.lvItems.DownloadedItems.Count > 0 || this.lvItems.DownloadingItems.Count > 0))
                     if (MessageBox.Show("Do you want to save the downloaded and/or downloading items as well ?", "Save downloaded ?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
-                        return;
+                        saveAll = false;
 
                 if (saveFile.ShowDialog() == DialogResult.OK)
                 {
@@ -964,7 +968,8 @@ namespace Telvitor.UI
                         foreach (MediaListviewItem item in this.lvItems.Items)
                         {
                             // One link per line is the format ParseFile reads back.
-                            sw.WriteLine(item.Link);
+                            if (saveAll || (!item.Downloaded && !item.Downloading && !item.Converting))
+                                sw.WriteLine(item.Link);
                         }
                     }
                 }
