@@ -233,6 +233,16 @@ namespace Telvitor.UI
 					youtubeListviewItem.ContextMenuStrip.KeyDown += new KeyEventHandler(mainForm.control_KeyDown);
 				}
 			}
+			catch (TelvitorException)
+			{
+				// Handled by ytbParser_OnItemInfo, as for items that are not live.
+				throw;
+			}
+			catch (System.Reflection.TargetInvocationException ex) when (ex.InnerException is TelvitorException)
+			{
+				// Mono's Invoke wraps what the UI thread threw.
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(ex.InnerException).Throw();
+			}
 			catch
 			{
 			}

@@ -506,7 +506,7 @@ namespace Telvitor.UI
         /// With the window enabled, null means the playlist has no entries or the user cancelled.
         /// Otherwise the stored start and quantity settings are clamped to the playlist size. For
         /// example, 50 entries with start 10 and quantity 100 gives StartIndex 10 and
-        /// TotalToRetrieve 40. A start of 60 gives StartIndex 50 and TotalToRetrieve 1.
+        /// TotalToRetrieve 41. A start of 60 gives StartIndex 50 and TotalToRetrieve 1.
         /// </summary>
         public PlaylistInfo GetPlaylistInfo(WebsiteParser parser)
         {
@@ -543,8 +543,8 @@ namespace Telvitor.UI
                 {
                     info.StartIndex = TelvitorSettings.PlaylistStartNumber;
 
-                    if (TelvitorSettings.PlaylistQuantity > (info.TotalEntries - info.StartIndex))
-                        info.TotalToRetrieve = info.TotalEntries - info.StartIndex;
+                    if (TelvitorSettings.PlaylistQuantity > (info.TotalEntries - info.StartIndex + 1))
+                        info.TotalToRetrieve = info.TotalEntries - info.StartIndex + 1;
                     else
                         info.TotalToRetrieve = TelvitorSettings.PlaylistQuantity;
                 }
@@ -613,17 +613,22 @@ namespace Telvitor.UI
 
         private void vListview1_PaintNoItems(object sender, PaintEventArgs e)
         {
-            StringFormat format = new StringFormat();
-            format.Alignment = StringAlignment.Center;
-            format.LineAlignment = StringAlignment.Center;
+            using (StringFormat format = new StringFormat())
+            using (Font font = new Font(Font.FontFamily, 24, FontStyle.Bold))
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(100, 100, 100)))
+            {
+                format.Alignment = StringAlignment.Center;
+                format.LineAlignment = StringAlignment.Center;
 
-            e.Graphics.DrawString("Press CTRL + V to paste a link", new Font(Font.FontFamily, 24, FontStyle.Bold), new SolidBrush(Color.FromArgb(100, 100, 100)), e.ClipRectangle, format);
+                e.Graphics.DrawString("Press CTRL + V to paste a link", font, brush, e.ClipRectangle, format);
+            }
         }
 
         private void lblStatus_Paint(object sender, PaintEventArgs e)
         {
             // Draws a separator across the top of the status label, as wide as the form.
-            e.Graphics.DrawLine(new Pen(Color.FromArgb(180, 180, 180)), new Point(0, 0), new Point(this.Width, 0));
+            using (Pen pen = new Pen(Color.FromArgb(180, 180, 180)))
+                e.Graphics.DrawLine(pen, new Point(0, 0), new Point(this.Width, 0));
         }
 
         private void checkForUpdatesToolStripMenuItem_Click(object sender, EventArgs e)
@@ -836,7 +841,7 @@ namespace Telvitor.UI
             {
                 List<MediaListviewItem> downloadedItems = new List<MediaListviewItem>();
 
-                while (this.lvItems.DownloadingItemsConversionExcluded.Count != TelvitorSettings.MaximumSimultaneousDownloads)
+                while (this.lvItems.DownloadingItemsConversionExcluded.Count < TelvitorSettings.MaximumSimultaneousDownloads)
                 {
                     if (this.lvItems.ReadyForDownloadItems.Count == 0)
                         break; // there are no items left
@@ -1014,12 +1019,14 @@ namespace Telvitor.UI
                 {
                     while (m.Width > lblStatus.Width - 8 || m.Height > lblStatus.Height - 8)
                     {
-                        lblStatus.Font = new Font(lblStatus.Font.FontFamily, lblStatus.Font.Size - .5f, lblStatus.Font.Style);
+                        using (Font old = lblStatus.Font)
+                            lblStatus.Font = new Font(old.FontFamily, old.Size - .5f, old.Style);
                         m = TextRenderer.MeasureText(txt, lblStatus.Font);
                     }
                 }
-                else
-                    lblStatus.Font = new Font(lblStatus.Font.FontFamily, 17f, lblStatus.Font.Style);
+                else if (lblStatus.Font.Size != 17f)
+                    using (Font old = lblStatus.Font)
+                        lblStatus.Font = new Font(old.FontFamily, 17f, old.Style);
 
                 if (duration == 0)
                 {
@@ -1029,7 +1036,7 @@ namespace Telvitor.UI
                 else
                 {
                     lblStatus.Text = txt;
-                    this.threadsRunning++;
+                    Interlocked.Increment(ref this.threadsRunning);
                     Thread t = new Thread(delegate()
                     {
                         restorePreviousStatus(duration);
@@ -1055,9 +1062,7 @@ namespace Telvitor.UI
         {
             Thread.Sleep(duration);
 
-            this.threadsRunning--;
-
-            if (this.threadsRunning == 0)
+            if (Interlocked.Decrement(ref this.threadsRunning) == 0)
             {
                 SetStatus(previousStaticStatus);
             }

@@ -31,18 +31,25 @@ namespace Telvitor.UI
             {
                 // On a 64-bit OS three places are tried: the default view, the Wow6432Node key,
                 // and the 64-bit registry view. iTunes counts as installed if any of them exists.
-                if (Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Apple Computer, Inc.\iTunes") == null &&
-                    Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\Apple Computer, Inc.\iTunes") == null &&
-                    Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64).OpenSubKey(@"SOFTWARE\Apple Computer, Inc.\iTunes") == null)
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Apple Computer, Inc.\iTunes"),
+                    wowKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Wow6432Node\Apple Computer, Inc.\iTunes"),
+                    baseKey = Microsoft.Win32.RegistryKey.OpenBaseKey(Microsoft.Win32.RegistryHive.LocalMachine, Microsoft.Win32.RegistryView.Registry64),
+                    key64 = baseKey.OpenSubKey(@"SOFTWARE\Apple Computer, Inc.\iTunes"))
                 {
-                    return false;
+                    if (key == null && wowKey == null && key64 == null)
+                    {
+                        return false;
+                    }
                 }
             }
             else
             {
-                if (Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Apple Computer, Inc.\iTunes") == null)
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Apple Computer, Inc.\iTunes"))
                 {
-                    return false;
+                    if (key == null)
+                    {
+                        return false;
+                    }
                 }
             }
 
