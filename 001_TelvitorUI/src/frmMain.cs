@@ -503,7 +503,7 @@ namespace Telvitor.UI
         }
 
         /// <summary>
-        /// With the window enabled, null means the playlist has no entries or the user cancelled.
+        /// Null means the playlist has no entries or, with the window enabled, the user cancelled.
         /// Otherwise the stored start and quantity settings are clamped to the playlist size. For
         /// example, 50 entries with start 10 and quantity 100 gives StartIndex 10 and
         /// TotalToRetrieve 41. A start of 60 gives StartIndex 50 and TotalToRetrieve 1.
@@ -530,6 +530,8 @@ namespace Telvitor.UI
             {
                 if (parser.PlaylistInfo == null)
                     parser.SetPlaylistCount();
+                if (parser.PlaylistInfo.TotalEntries == 0)
+                    return null;
 
                 PlaylistInfo info = new PlaylistInfo();
                 info.TotalEntries = parser.PlaylistInfo.TotalEntries;
