@@ -464,26 +464,29 @@ namespace Telvitor.UI
         {
             MediaType type = parser.MediaType;
 
-            if (!addingLinks.Contains(parser.Link))
+            lock (this.addingLinks)
             {
-                SetStatus("Adding item(s) to queue ...");
-                addingLinks.Add(parser.Link);
+                if (!addingLinks.Contains(parser.Link))
+                {
+                    SetStatus("Adding item(s) to queue ...");
+                    addingLinks.Add(parser.Link);
 
-                if (type == MediaType.YouTube)
-                {
-                    this.ytbItemParser.Add(this, (YouTubeParser)parser);
-                }
-                else if (type == MediaType.SoundCloud)
-                {
-                    this.scItemParser.Add(this, (SoundCloudParser)parser);
-                }
-                else if (type == MediaType.Facebook)
-                {
-                    this.fbItemParser.Add(this, (FacebookParser)parser);
-                }
-                else if (type == MediaType.Mixcloud)
-                {
-                    this.mcItemParser.Add(this, (MixcloudParser)parser);
+                    if (type == MediaType.YouTube)
+                    {
+                        this.ytbItemParser.Add(this, (YouTubeParser)parser);
+                    }
+                    else if (type == MediaType.SoundCloud)
+                    {
+                        this.scItemParser.Add(this, (SoundCloudParser)parser);
+                    }
+                    else if (type == MediaType.Facebook)
+                    {
+                        this.fbItemParser.Add(this, (FacebookParser)parser);
+                    }
+                    else if (type == MediaType.Mixcloud)
+                    {
+                        this.mcItemParser.Add(this, (MixcloudParser)parser);
+                    }
                 }
             }
         }
@@ -500,10 +503,10 @@ namespace Telvitor.UI
         }
 
         /// <summary>
-        /// With the window enabled, null means the playlist has no entries or the user cancelled.
+        /// Null means the playlist has no entries or, with the window enabled, the user cancelled.
         /// Otherwise the stored start and quantity settings are clamped to the playlist size. For
         /// example, 50 entries with start 10 and quantity 100 gives StartIndex 10 and
-        /// TotalToRetrieve 40. A start of 60 gives StartIndex 50 and TotalToRetrieve 1.
+        /// TotalToRetrieve 41. A start of 60 gives StartIndex 50 and TotalToRetrieve 1.
         /// </summary>
         public PlaylistInfo GetPlaylistInfo(WebsiteParser parser)
         {
@@ -527,6 +530,8 @@ namespace Telvitor.UI
             {
                 if (parser.PlaylistInfo == null)
                     parser.SetPlaylistCount();
+                if (parser.PlaylistInfo.TotalEntries == 0)
+                    return null;
 
                 PlaylistInfo info = new PlaylistInfo();
                 info.TotalEntries = parser.PlaylistInfo.TotalEntries;
@@ -540,8 +545,8 @@ namespace Telvitor.UI
                 {
                     info.StartIndex = TelvitorSettings.PlaylistStartNumber;
 
-                    if (TelvitorSettings.PlaylistQuantity > (info.TotalEntries - info.StartIndex))
-                        info.TotalToRetrieve = info.TotalEntries - info.StartIndex;
+                    if (TelvitorSettings.PlaylistQuantity > (info.TotalEntries - info.StartIndex + 1))
+                        info.TotalToRetrieve = info.TotalEntries - info.StartIndex + 1;
                     else
                         info.TotalToRetrieve = TelvitorSettings.PlaylistQuantity;
                 }
@@ -610,17 +615,22 @@ namespace Telvitor.UI
 
         private void vListview1_PaintNoItems(object sender, PaintEventArgs e)
         {
-            StringFormat format = new StringFormat();
-            format.Alignment = StringAlignment.Center;
-            format.LineAlignment = StringAlignment.Center;
+            using (StringFormat format = new StringFormat())
+            using (Font font = new Font(Font.FontFamily, 24, FontStyle.Bold))
+            using (SolidBrush brush = new SolidBrush(Color.FromArgb(100, 100, 100)))
+            {
+                format.Alignment = StringAlignment.Center;
+                format.LineAlignment = StringAlignment.Center;
 
-            e.Graphics.DrawString("Press CTRL + V to paste a link", new Font(Font.FontFamily, 24, FontStyle.Bold), new SolidBrush(Color.FromArgb(100, 100, 100)), e.ClipRectangle, format);
+                e.Graphics.DrawString("Press CTRL + V to paste a link", font, brush, e.ClipRectangle, format);
+            }
         }
 
         private void lblStatus_Paint(object sender, PaintEventArgs e)
         {
             // Draws a separator across the top of the status label, as wide as the form.
-            e.Graphics.DrawLine(new Pen(Color.FromArgb(180, 180, 180)), new Point(0, 0), new Point(this.Width, 0));
+            using (Pen pen = new Pen(Color.FromArgb(180, 180, 180)))
+                e.Graphics.DrawLine(pen, new Point(0, 0), new Point(this.Width, 0));
         }
 
         private void checkForUpdatesToolStripMenuItem_Click(object sender, EventArgs e)
@@ -833,7 +843,7 @@ namespace Telvitor.UI
             {
                 List<MediaListviewItem> downloadedItems = new List<MediaListviewItem>();
 
-                while (this.lvItems.DownloadingItemsConversionExcluded.Count != TelvitorSettings.MaximumSimultaneousDownloads)
+                while (this.lvItems.DownloadingItemsConversionExcluded.Count < TelvitorSettings.MaximumSimultaneousDownloads)
                 {
                     if (this.lvItems.ReadyForDownloadItems.Count == 0)
                         break; // there are no items left
@@ -953,9 +963,10 @@ namespace Telvitor.UI
         {
             using (SaveFileDialog saveFile = new SaveFileDialog() { Filter = "Telvitor file (*.telvitor)|*.telvitor", DefaultExt = "telvitor", Title = "Choose a save location", FileName = "Telvitor downloads @ " + DateTime.Now.ToLongDateString() ?? "" })
             {
+                bool saveAll = true;
                 if ((this.lvItems.DownloadedItems.Count > 0 || this.lvItems.DownloadingItems.Count > 0))
                     if (MessageBox.Show("Do you want to save the downloaded and/or downloading items as well ?", "Save downloaded ?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
-                        return;
+                        saveAll = false;
 
                 if (saveFile.ShowDialog() == DialogResult.OK)
                 {
@@ -964,7 +975,8 @@ namespace Telvitor.UI
                         foreach (MediaListviewItem item in this.lvItems.Items)
                         {
                             // One link per line is the format ParseFile reads back.
-                            sw.WriteLine(item.Link);
+                            if (saveAll || (!item.Downloaded && !item.Downloading && !item.Converting))
+                                sw.WriteLine(item.Link);
                         }
                     }
                 }
@@ -1009,12 +1021,14 @@ namespace Telvitor.UI
                 {
                     while (m.Width > lblStatus.Width - 8 || m.Height > lblStatus.Height - 8)
                     {
-                        lblStatus.Font = new Font(lblStatus.Font.FontFamily, lblStatus.Font.Size - .5f, lblStatus.Font.Style);
+                        using (Font old = lblStatus.Font)
+                            lblStatus.Font = new Font(old.FontFamily, old.Size - .5f, old.Style);
                         m = TextRenderer.MeasureText(txt, lblStatus.Font);
                     }
                 }
-                else
-                    lblStatus.Font = new Font(lblStatus.Font.FontFamily, 17f, lblStatus.Font.Style);
+                else if (lblStatus.Font.Size != 17f)
+                    using (Font old = lblStatus.Font)
+                        lblStatus.Font = new Font(old.FontFamily, 17f, old.Style);
 
                 if (duration == 0)
                 {
@@ -1024,7 +1038,7 @@ namespace Telvitor.UI
                 else
                 {
                     lblStatus.Text = txt;
-                    this.threadsRunning++;
+                    Interlocked.Increment(ref this.threadsRunning);
                     Thread t = new Thread(delegate()
                     {
                         restorePreviousStatus(duration);
@@ -1050,9 +1064,7 @@ namespace Telvitor.UI
         {
             Thread.Sleep(duration);
 
-            this.threadsRunning--;
-
-            if (this.threadsRunning == 0)
+            if (Interlocked.Decrement(ref this.threadsRunning) == 0)
             {
                 SetStatus(previousStaticStatus);
             }
