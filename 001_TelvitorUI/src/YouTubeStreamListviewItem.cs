@@ -321,7 +321,6 @@ namespace Telvitor.UI
 					if (malf.ShowDialog(this, Item.Qualities, SelectedQuality) == DialogResult.OK)
 					{
 						this.SelectedQuality = malf.SelectedVideoQuality;
-						streamHandler = new YouTubeStreamHandler(Item.Qualities[SelectedQuality]);
 					}
 				} else
 					MessageBox.Show("You can't change the quality when downloading", "In progress",
@@ -682,8 +681,7 @@ namespace Telvitor.UI
 		public override void Download()
 		{
 
-			// Requires parsed qualities, so SelectedQuality and streamHandler are set before
-			// recording starts.
+			// Requires parsed qualities, so SelectedQuality is set before recording starts.
 			if (Item.HasQualities && !IsError && !Downloading)
 			{
 				// Downloading is set before the Cancel return below, so SetError there clears it
