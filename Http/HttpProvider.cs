@@ -47,9 +47,9 @@ namespace Telvitor.Http
         /// <summary>
         /// Mirrors GetClient for HttpWebRequest, applying the same proxy fallback rules.
         /// </summary>
-        public static HttpWebRequest GetRequest(string req)
+        public static HttpWebRequest GetRequest(string url)
         {
-            HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(req);
+            HttpWebRequest request = (HttpWebRequest)HttpWebRequest.Create(url);
 
             if (TelvitorSettings.UseProxy)
             {

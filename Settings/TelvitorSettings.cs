@@ -941,12 +941,12 @@ namespace Telvitor.Settings
         /// enums are written in decimal, for example DuplicateMode.Overwrite becomes "2". The
         /// getters depend on this text form when they parse.
         /// </summary>
-        private static void SetString(string toSearch, object toSet)
+        private static void SetString(string name, object toSet)
         {
             RegistryKey key = Registry.CurrentUser.CreateSubKey("Software\\Telvitor");
             // RegistryKey.SetValue rejects a null value, so assigning null to SavePath,
             // ProxyAddress or either SoundCloud ID throws instead of clearing the setting.
-            key.SetValue(toSearch, toSet, RegistryValueKind.String);
+            key.SetValue(name, toSet, RegistryValueKind.String);
         }
 
         #endregion

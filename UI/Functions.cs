@@ -47,28 +47,28 @@ namespace Telvitor.UI
         {
             // Steps are decimal, 1000 per unit: 1500000 gives "1.50 MB". Exactly 1000 stays
             // "1000.00 B" because each test is strictly greater.
-            float kb = size;
-            if (kb > 1000)
+            float bytes = size;
+            if (bytes > 1000)
             {
-                if (kb > 1000 * 1000)
+                if (bytes > 1000 * 1000)
                 {
-                    if (kb > 1000 * 1000 * 1000)
+                    if (bytes > 1000 * 1000 * 1000)
                     {
-                        return ((decimal)(kb / 1000 / 1000 / 1000)).ToString("F") + " GB";
+                        return ((decimal)(bytes / 1000 / 1000 / 1000)).ToString("F") + " GB";
                     }
                     else
                     {
-                        return ((decimal)(kb / 1000 / 1000)).ToString("F") + " MB";
+                        return ((decimal)(bytes / 1000 / 1000)).ToString("F") + " MB";
                     }
                 }
                 else
                 {
-                    return ((decimal)(kb / 1000)).ToString("F") + " kB";
+                    return ((decimal)(bytes / 1000)).ToString("F") + " kB";
                 }
             }
             else
             {
-                return kb.ToString("F") + " B";
+                return bytes.ToString("F") + " B";
             }
         }
     }

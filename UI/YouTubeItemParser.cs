@@ -226,11 +226,11 @@ namespace Telvitor.UI
 					(MessageBox.Show(mainForm, "Live recording is in beta phase, do you wish to continue ?",
 						"Beta phase", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
 				{
-					YouTubeStreamListviewItem youtubeListviewItem = new YouTubeStreamListviewItem(item);
-					youtubeListviewItem.GetQualities();
-					youtubeListviewItem.DownloadDefaultImage();
-					mainForm.AddItem(youtubeListviewItem);
-					youtubeListviewItem.ContextMenuStrip.KeyDown += new KeyEventHandler(mainForm.control_KeyDown);
+					YouTubeStreamListviewItem youtubeStreamListviewItem = new YouTubeStreamListviewItem(item);
+					youtubeStreamListviewItem.GetQualities();
+					youtubeStreamListviewItem.DownloadDefaultImage();
+					mainForm.AddItem(youtubeStreamListviewItem);
+					youtubeStreamListviewItem.ContextMenuStrip.KeyDown += new KeyEventHandler(mainForm.control_KeyDown);
 				}
 			}
 			catch (TelvitorException)

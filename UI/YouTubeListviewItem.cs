@@ -52,22 +52,22 @@ namespace Telvitor.UI
 			Invalidate();
 		}
 
-		private void Item_QualitiesFailed(TelvitorException obj)
+		private void Item_QualitiesFailed(TelvitorException ex)
 		{
 			if (this.InvokeRequired)
 			{
-				this.BeginInvoke(new Action<TelvitorException>(Item_QualitiesFailed), obj);
+				this.BeginInvoke(new Action<TelvitorException>(Item_QualitiesFailed), ex);
 				return;
 			}
 
-			Reporter.Log(this.item.Link, obj);
+			Reporter.Log(this.item.Link, ex);
 
-			if (obj.ErrorCode == TelvitorExceptionCode.NoQualities)
+			if (ex.ErrorCode == TelvitorExceptionCode.NoQualities)
 				SetError("Could not find any qualities");
-			else if (obj.ErrorCode == TelvitorExceptionCode.NoServerResponse)
+			else if (ex.ErrorCode == TelvitorExceptionCode.NoServerResponse)
 				SetError("Server unavailable, please try again later");
 			else
-				SetError(obj.Message);
+				SetError(ex.Message);
 		}
 
 		/// <summary>
@@ -113,11 +113,11 @@ namespace Telvitor.UI
 					MessageBoxButtons.OK, MessageBoxIcon.Information);
 			else
 			{
-				frmQualities malf = new frmQualities();
-				if (malf.ShowDialog(this, Item.Qualities, SelectedVideoQuality, SelectedAudioQuality) == DialogResult.OK)
+				frmQualities qualitiesForm = new frmQualities();
+				if (qualitiesForm.ShowDialog(this, Item.Qualities, SelectedVideoQuality, SelectedAudioQuality) == DialogResult.OK)
 				{
-					SelectedVideoQuality = malf.SelectedVideoQuality;
-					SelectedAudioQuality = malf.SelectedAudioQuality;
+					SelectedVideoQuality = qualitiesForm.SelectedVideoQuality;
+					SelectedAudioQuality = qualitiesForm.SelectedAudioQuality;
 				}
 			}
 		}

@@ -68,7 +68,7 @@ namespace Telvitor.UI
 			SetMenuStrip();
 		}
 
-		private void Item_QualitiesFailed(TelvitorException obj)
+		private void Item_QualitiesFailed(TelvitorException ex)
 		{
 			// Message mapping depends on the connectivity result. Reporting and logging happen
 			// only when a connection is present, so failures while offline are shown but not
@@ -77,21 +77,21 @@ namespace Telvitor.UI
 				{
 					if (!hasInternet)
 					{
-						if (obj.ErrorCode == TelvitorExceptionCode.NoQualities)
+						if (ex.ErrorCode == TelvitorExceptionCode.NoQualities)
 							SetError("Could not find any qualities");
-						else if (obj.ErrorCode == TelvitorExceptionCode.NoServerResponse)
+						else if (ex.ErrorCode == TelvitorExceptionCode.NoServerResponse)
 							SetError("Server unavailable, please try again later");
 						else
-							SetError(obj.Message);
+							SetError(ex.Message);
 
 						Invalidate();
 						return;
 					}
 					else
 					{
-						Reporter.Log(this.item.Link, obj);
-						Reporter.Report(this.item.Link, obj);
-						SetError("Error while downloading: " + (obj.InnerException == null ? obj.Message : obj.InnerException.Message));
+						Reporter.Log(this.item.Link, ex);
+						Reporter.Report(this.item.Link, ex);
+						SetError("Error while downloading: " + (ex.InnerException == null ? ex.Message : ex.InnerException.Message));
 						Invalidate();
 					}
 				});
@@ -317,10 +317,10 @@ namespace Telvitor.UI
 			{
 				if (!Downloading && !Converting)
 				{
-					frmQualities malf = new frmQualities();
-					if (malf.ShowDialog(this, Item.Qualities, SelectedQuality) == DialogResult.OK)
+					frmQualities qualitiesForm = new frmQualities();
+					if (qualitiesForm.ShowDialog(this, Item.Qualities, SelectedQuality) == DialogResult.OK)
 					{
-						this.SelectedQuality = malf.SelectedVideoQuality;
+						this.SelectedQuality = qualitiesForm.SelectedVideoQuality;
 					}
 				} else
 					MessageBox.Show("You can't change the quality when downloading", "In progress",
@@ -432,18 +432,18 @@ namespace Telvitor.UI
 				{
 					if (TelvitorSettings.ShowDownloadStats)
 					{
-						string speed = "";
+						string status = "";
 						if (Converting)
-							speed = "Converting";
+							status = "Converting";
 						else
-							speed = "Recording " + Functions.SizeToString((long)bytesReceived);
+							status = "Recording " + Functions.SizeToString((long)bytesReceived);
 
 						Font converting_font = new Font(Font.FontFamily, 12.0f, FontStyle.Regular);
-						SizeF converting_size = e.Graphics.MeasureString(speed,
+						SizeF converting_size = e.Graphics.MeasureString(status,
 							converting_font,
 							new SizeF(Width - 18 - 9 - 144 - 6, converting_font.Height + 2),
 							format);
-						e.Graphics.DrawString(speed, converting_font, title_brush,
+						e.Graphics.DrawString(status, converting_font, title_brush,
 							new RectangleF(Width - 9 - 3 - converting_size.Width, Height - 9 - 3 - converting_size.Height,
 								converting_size.Width, converting_size.Height),
 							format);
@@ -524,12 +524,12 @@ namespace Telvitor.UI
 				}
 				else
 				{
-					bool useLock = false;
+					bool lockTaken = false;
 					try
 					{
 						// Locks on the shared loader image. The frames and animation state of
 						// ImageAnimator are advanced from both the paint and frame-change paths.
-						Monitor.Enter(animatedLoader, ref useLock);
+						Monitor.Enter(animatedLoader, ref lockTaken);
 
 						// The first paint only registers the animation. The image is drawn from
 						// the next frame-change repaint onward.
@@ -546,7 +546,7 @@ namespace Telvitor.UI
 					}
 					finally
 					{
-						if (useLock)
+						if (lockTaken)
 						{
 							Monitor.Exit(animatedLoader);
 						}
@@ -558,10 +558,10 @@ namespace Telvitor.UI
 			#region Loading animation
 			else
 			{
-				bool useLock = false;
+				bool lockTaken = false;
 				try
 				{
-					Monitor.Enter(animatedLoader, ref useLock);
+					Monitor.Enter(animatedLoader, ref lockTaken);
 
 					// The small corner spinner shows only while qualities are loading and there is
 					// no error. Any other state clears the animating flag.
@@ -586,7 +586,7 @@ namespace Telvitor.UI
 				}
 				finally
 				{
-					if (useLock)
+					if (lockTaken)
 					{
 						Monitor.Exit(animatedLoader);
 					}

@@ -32,7 +32,7 @@ namespace Telvitor.UI
 
             // Keys and wheel events from the buttons are forwarded to the listview, so scrolling
             // and selection work whichever control has focus.
-            this.lvItems.PaintNoItems += new PaintEventHandler(vListview1_PaintNoItems);
+            this.lvItems.PaintNoItems += new PaintEventHandler(lvItems_PaintNoItems);
 
             this.lvItems.KeyDown += new KeyEventHandler(control_KeyDown);
             this.btnDownload.KeyDown += new KeyEventHandler(control_KeyDown);
@@ -613,7 +613,7 @@ namespace Telvitor.UI
             catch { }
         }
 
-        private void vListview1_PaintNoItems(object sender, PaintEventArgs e)
+        private void lvItems_PaintNoItems(object sender, PaintEventArgs e)
         {
             using (StringFormat format = new StringFormat())
             using (Font font = new Font(Font.FontFamily, 24, FontStyle.Bold))
@@ -1072,7 +1072,7 @@ namespace Telvitor.UI
 
         private bool stoppedDownloading = false;
 
-        public void dosmth()
+        public void MatchMixcloudPlayInfo()
         {
             Regex.Matches(HttpProvider.GetClient().DownloadString("https://www.mixcloud.com/sampleuser/favorites/"), "<span[^><]+m-play-info.*?>", RegexOptions.Singleline);
         }
