@@ -237,7 +237,7 @@ namespace Telvitor.Controls
             {
                 for (int i = 0; i < Count; i++)
                 {
-                    if ((VListviewItem)Controls[i] == item)
+                    if (Controls[i] == item)
                     {
                         return item.Index;
                     }
@@ -490,17 +490,15 @@ namespace Telvitor.Controls
                 // The largest value a user can reach is Maximum - LargeChange + 1, matching the
                 // range set in checkScrollbar.
                 if (toBe > scrollBar.Maximum - LargeChange + 1) toBe = scrollBar.Maximum - LargeChange + 1;
-                ScrollEventArgs scrolleArgs = new ScrollEventArgs(ScrollEventType.LargeIncrement, toBe);
                 scrollBar.Value = toBe;
-                scrollBar_Scroll(this, scrolleArgs);
+                scrollBar_Scroll(this, new ScrollEventArgs(ScrollEventType.LargeIncrement, toBe));
             }
             else
             {
                 int toBe = (scrollBar.Value - (delta * LargeChange));
                 if (toBe < scrollBar.Minimum) toBe = scrollBar.Minimum;
-                ScrollEventArgs scrolleArgs = new ScrollEventArgs(ScrollEventType.LargeDecrement, toBe);
                 scrollBar.Value = toBe;
-                scrollBar_Scroll(this, scrolleArgs);
+                scrollBar_Scroll(this, new ScrollEventArgs(ScrollEventType.LargeDecrement, toBe));
             }
         }
 
@@ -518,17 +516,15 @@ namespace Telvitor.Controls
                 {
                     int toBe = (scrollBar.Value + LargeChange);
                     if (toBe > scrollBar.Maximum - LargeChange + 1) toBe = scrollBar.Maximum - LargeChange + 1;
-                    ScrollEventArgs scrolleArgs = new ScrollEventArgs(ScrollEventType.LargeIncrement, toBe);
                     scrollBar.Value = toBe;
-                    scrollBar_Scroll(this, scrolleArgs);
+                    scrollBar_Scroll(this, new ScrollEventArgs(ScrollEventType.LargeIncrement, toBe));
                 }
                 else if (e.KeyCode == Keys.Prior)
                 {
                     int toBe = (scrollBar.Value - LargeChange);
                     if (toBe < scrollBar.Minimum) toBe = scrollBar.Minimum;
-                    ScrollEventArgs scrolleArgs = new ScrollEventArgs(ScrollEventType.LargeDecrement, toBe);
                     scrollBar.Value = toBe;
-                    scrollBar_Scroll(this, scrolleArgs);
+                    scrollBar_Scroll(this, new ScrollEventArgs(ScrollEventType.LargeDecrement, toBe));
                 }
             }
             if (e.KeyCode == Keys.Up || e.KeyCode == Keys.Down)

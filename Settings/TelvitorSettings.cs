@@ -108,8 +108,7 @@ namespace Telvitor.Settings
                     return s.Response == "1";
                 else
                 {
-                    string d = "1";
-                    SetString(pParseTitleAndArtist, d);
+                    SetString(pParseTitleAndArtist, "1");
                     return true;
                 }
             }
@@ -136,8 +135,7 @@ namespace Telvitor.Settings
                     return d.Response == "1";
                 else
                 {
-                    string d2 = "0";
-                    SetString(pDescriptionAsLyrics, d2);
+                    SetString(pDescriptionAsLyrics, "0");
                     return false;
                 }
             }
@@ -170,15 +168,13 @@ namespace Telvitor.Settings
                         return (DuplicateMode)b;
                     else
                     {
-                        var d = ((int)DuplicateMode.KeepBoth).ToString();
-                        SetString(pDuplicateMode, d);
+                        SetString(pDuplicateMode, ((int)DuplicateMode.KeepBoth).ToString());
                         return DuplicateMode.KeepBoth;
                     }
                 }
                 else
                 {
-                    var d = ((int)DuplicateMode.KeepBoth).ToString();
-                    SetString(pDuplicateMode, d);
+                    SetString(pDuplicateMode, ((int)DuplicateMode.KeepBoth).ToString());
                     return DuplicateMode.KeepBoth;
                 }
             }
@@ -208,15 +204,13 @@ namespace Telvitor.Settings
                         return i;
                     else
                     {
-                        var d = "2";
-                        SetString(pMaximumSimultaneousDownloads, d);
+                        SetString(pMaximumSimultaneousDownloads, "2");
                         return 2;
                     }
                 }
                 else
                 {
-                    var d = "2";
-                    SetString(pMaximumSimultaneousDownloads, d);
+                    SetString(pMaximumSimultaneousDownloads, "2");
                     return 2;
                 }
             }
@@ -245,23 +239,20 @@ namespace Telvitor.Settings
                         return b;
                     else
                     {
-                        var d = "2";
-                        SetString(pVideoFormat, d);
+                        SetString(pVideoFormat, "2");
                         return 2;
                     }
                 }
                 else
                 {
-                    var d = "2";
-                    SetString(pVideoFormat, d);
+                    SetString(pVideoFormat, "2");
                     return 2;
                 }
             }
             set
             {
-                // The cast to int does not change the text. A byte 5 is stored as "5", just as the
-                // getter expects.
-                SetString(pVideoFormat, ((int)value).ToString());
+                // A byte 5 is stored as "5", just as the getter expects.
+                SetString(pVideoFormat, value.ToString());
             }
         }
 
@@ -283,15 +274,13 @@ namespace Telvitor.Settings
                         return (VideoQuality)b;
                     else
                     {
-                        var d = "3";
-                        SetString(pQuality, d);
+                        SetString(pQuality, "3");
                         return VideoQuality.Medium;
                     }
                 }
                 else
                 {
-                    var d = "3";
-                    SetString(pQuality, d);
+                    SetString(pQuality, "3");
                     return VideoQuality.Medium;
                 }
             }
@@ -314,8 +303,7 @@ namespace Telvitor.Settings
                     return b.Response == "1";
                 else
                 {
-                    string d = "1";
-                    SetString(pAddToiTunes, d);
+                    SetString(pAddToiTunes, "1");
                     return true;
                 }
             }
@@ -341,8 +329,7 @@ namespace Telvitor.Settings
                     return i.Response == "1";
                 else
                 {
-                    string d2 = "0";
-                    SetString(piTunesNewPlaylist, d2);
+                    SetString(piTunesNewPlaylist, "0");
                     return false;
                 }
             }
@@ -368,8 +355,7 @@ namespace Telvitor.Settings
                     return c.Response == "1";
                 else
                 {
-                    string d = "1";
-                    SetString(pConversionEnabled, d);
+                    SetString(pConversionEnabled, "1");
                     return true;
                 }
             }
@@ -396,8 +382,7 @@ namespace Telvitor.Settings
                 else
                 {
                     // When the value is absent, this setting defaults to true.
-                    string d2 = "1";
-                    SetString(pDeleteOriginal, d2);
+                    SetString(pDeleteOriginal, "1");
                     return true;
                 }
             }
@@ -427,21 +412,19 @@ namespace Telvitor.Settings
                         return b;
                     else
                     {
-                        var s = "6";
-                        SetString(pConversionFormat, s);
+                        SetString(pConversionFormat, "6");
                         return 6;
                     }
                 }
                 else
                 {
-                    var s = "6";
-                    SetString(pConversionFormat, s);
+                    SetString(pConversionFormat, "6");
                     return 6;
                 }
             }
             set
             {
-                SetString(pConversionFormat, ((int)value).ToString());
+                SetString(pConversionFormat, value.ToString());
             }
         }
 
@@ -462,21 +445,19 @@ namespace Telvitor.Settings
                         return b;
                     else
                     {
-                        var s = "7";
-                        SetString(pAudioBitrate, s);
+                        SetString(pAudioBitrate, "7");
                         return 7;
                     }
                 }
                 else
                 {
-                    var s = "7";
-                    SetString(pAudioBitrate, s);
+                    SetString(pAudioBitrate, "7");
                     return 7;
                 }
             }
             set
             {
-                SetString(pAudioBitrate, ((int)value).ToString());
+                SetString(pAudioBitrate, value.ToString());
             }
         }
 
@@ -493,8 +474,7 @@ namespace Telvitor.Settings
                     return o.Response == "1";
                 else
                 {
-                    string d2 = "0";
-                    SetString(pOpenInExplorer, d2);
+                    SetString(pOpenInExplorer, "0");
                     return false;
                 }
             }
@@ -525,15 +505,13 @@ namespace Telvitor.Settings
                         return i;
                     else
                     {
-                        var d = "1";
-                        SetString(pPlaylistStartNumber, d);
+                        SetString(pPlaylistStartNumber, "1");
                         return 1;
                     }
                 }
                 else
                 {
-                    var d = "1";
-                    SetString(pPlaylistStartNumber, d);
+                    SetString(pPlaylistStartNumber, "1");
                     return 1;
                 }
             }
@@ -561,15 +539,13 @@ namespace Telvitor.Settings
                         return i;
                     else
                     {
-                        var d = "25";
-                        SetString(pPlaylistQuantity, d);
+                        SetString(pPlaylistQuantity, "25");
                         return 25;
                     }
                 }
                 else
                 {
-                    var d = "25";
-                    SetString(pPlaylistQuantity, d);
+                    SetString(pPlaylistQuantity, "25");
                     return 25;
                 }
             }
@@ -592,8 +568,7 @@ namespace Telvitor.Settings
                     return d.Response == "1";
                 else
                 {
-                    string d2 = "1";
-                    SetString(pDownloadWholePlaylist, d2);
+                    SetString(pDownloadWholePlaylist, "1");
                     return true;
                 }
             }
@@ -619,8 +594,7 @@ namespace Telvitor.Settings
                     return u.Response == "1";
                 else
                 {
-                    string s = "1";
-                    SetString(pPlaylistUseAsDefault, s);
+                    SetString(pPlaylistUseAsDefault, "1");
                     return true;
                 }
             }
@@ -646,8 +620,7 @@ namespace Telvitor.Settings
                     return s.Response == "1";
                 else
                 {
-                    string s2 = "1";
-                    SetString(pShowPlaylistWindow, s2);
+                    SetString(pShowPlaylistWindow, "1");
                     return true;
                 }
             }
@@ -673,8 +646,7 @@ namespace Telvitor.Settings
                     return s.Response == "1";
                 else
                 {
-                    string s2 = "0";
-                    SetString(pShowDownloadStats, s2);
+                    SetString(pShowDownloadStats, "0");
                     return false;
                 }
             }
@@ -771,8 +743,7 @@ namespace Telvitor.Settings
                     return s.Response == "1";
                 else
                 {
-                    string s2 = "0";
-                    SetString(pMonitorClipboard, s2);
+                    SetString(pMonitorClipboard, "0");
                     return false;
                 }
             }
@@ -795,8 +766,7 @@ namespace Telvitor.Settings
                     return s.Response == "1";
                 else
                 {
-                    string s2 = "0";
-                    SetString(pUseProxy, s2);
+                    SetString(pUseProxy, "0");
                     return false;
                 }
             }
@@ -819,8 +789,7 @@ namespace Telvitor.Settings
                     return s.Response == "1";
                 else
                 {
-                    string s2 = "0";
-                    SetString(pUseSystemDefaultProxy, s2);
+                    SetString(pUseSystemDefaultProxy, "0");
                     return false;
                 }
             }
@@ -871,15 +840,13 @@ namespace Telvitor.Settings
                         return i;
                     else
                     {
-                        var d = "80";
-                        SetString(pProxyPort, d);
+                        SetString(pProxyPort, "80");
                         return 80;
                     }
                 }
                 else
                 {
-                    var d = "80";
-                    SetString(pProxyPort, d);
+                    SetString(pProxyPort, "80");
                     return 80;
                 }
             }
@@ -903,8 +870,7 @@ namespace Telvitor.Settings
                     return s.Response == "1";
                 else
                 {
-                    string d = "1";
-                    SetString(pSaveMetaData, d);
+                    SetString(pSaveMetaData, "1");
                     return true;
                 }
             }

@@ -10,8 +10,8 @@ namespace Telvitor.UI
         {
             // Integer division already floors, so 3725 seconds gives 1 hour, 62 total minutes less
             // 60 = 2 minutes, and 5 seconds, shown as "1:02:05".
-            int hours = (int)Math.Floor((decimal)(totalseconds / 60 / 60));
-            int minutes = (int)Math.Floor((decimal)(totalseconds / 60)) - hours * 60;
+            int hours = totalseconds / 60 / 60;
+            int minutes = totalseconds / 60 - hours * 60;
             int seconds = totalseconds - hours * 60 * 60 - minutes * 60;
             // Under an hour the hours part is left out, so 125 seconds shows as "02:05". Negative
             // input gives negative parts.

@@ -173,8 +173,7 @@ namespace Telvitor.UI
 
             if (files.Count > 0)
             {
-                String[] arrayFiles = files.ToArray();
-                DataObject d = new DataObject(DataFormats.FileDrop, arrayFiles);
+                DataObject d = new DataObject(DataFormats.FileDrop, files.ToArray());
                 // DoDragDrop blocks until the user drops the files or cancels. Only copying is
                 // offered, so the source files stay in place.
                 DoDragDrop(d, DragDropEffects.Copy);

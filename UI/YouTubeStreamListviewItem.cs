@@ -212,8 +212,7 @@ namespace Telvitor.UI
 		{
 			// Quality parsing runs off the UI thread. Results come back through the
 			// QualitiesParsed and QualitiesFailed events.
-			Thread Thread = new Thread(getQualities) { IsBackground = true };
-			Thread.Start();
+			new Thread(getQualities) { IsBackground = true }.Start();
 		}
 
 		private void getQualities()
@@ -242,8 +241,7 @@ namespace Telvitor.UI
 			metaInfoitem.Click += new EventHandler(metaInfoItem_Click);
 			strip.Items.Add(metaInfoitem);
 
-			ToolStripSeparator itemseperator = new ToolStripSeparator();
-			strip.Items.Add(itemseperator);
+			strip.Items.Add(new ToolStripSeparator());
 
 			ToolStripMenuItem startItem = new ToolStripMenuItem("Start recording");
 			startItem.Click += new EventHandler(startItem_Click);
@@ -1001,14 +999,14 @@ namespace Telvitor.UI
 				ffmpegConverter = new FFMPEGConverter(TelvitorSettings.SavePath + "\\" + RealFilename + "." + DownloadTypes.ToString(Item.Qualities[SelectedQuality].Container),
 													  TelvitorSettings.SavePath + "\\" + RealFilename + "." + ConversionTypes.ToString(ConversionFormat),
 													  ConversionFormat,
-													  (AudioBitrate)(int)(TelvitorSettings.AudioBitrate));
+													  (AudioBitrate)TelvitorSettings.AudioBitrate);
 			}
 			else
 			{
 				ffmpegConverter = new FFMPEGConverter(TelvitorSettings.SavePath + "\\" + RealFilename + "." + DownloadTypes.ToString(Item.Qualities[SelectedQuality].Container),
 													  TelvitorSettings.SavePath + "\\" + RealFilename + ".mp4",
 													  ConversionType.mp4,
-													  (AudioBitrate)(int)(TelvitorSettings.AudioBitrate));
+													  (AudioBitrate)TelvitorSettings.AudioBitrate);
 			}
 
 			ffmpegConverter.StatusChanged += converter_StatusChanged;

@@ -1039,11 +1039,10 @@ namespace Telvitor.UI
                 {
                     lblStatus.Text = txt;
                     Interlocked.Increment(ref this.threadsRunning);
-                    Thread t = new Thread(delegate()
+                    new Thread(delegate()
                     {
                         restorePreviousStatus(duration);
-                    });
-                    t.Start();
+                    }).Start();
                 }
             }
         }
