@@ -274,13 +274,13 @@ namespace Telvitor.Settings
                         return (VideoQuality)b;
                     else
                     {
-                        SetString(pQuality, "3");
+                        SetString(pQuality, ((int)VideoQuality.Medium).ToString());
                         return VideoQuality.Medium;
                     }
                 }
                 else
                 {
-                    SetString(pQuality, "3");
+                    SetString(pQuality, ((int)VideoQuality.Medium).ToString());
                     return VideoQuality.Medium;
                 }
             }
