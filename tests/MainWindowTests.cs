@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Telvitor.Tests
 {
-    public class BuildTests
+    public class MainWindowTests
     {
         [Fact]
         public void MainWindowStartsWaitingAndShowsVersion()
